@@ -1,0 +1,56 @@
+using System;
+
+namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
+{
+    public class DemodBfoGetCommand : AbstractCommand
+    {
+        public ResponseHandlerDelegate<DemodBfoGetCommand> ResponseHandler = null;
+
+        private double m_DemodBfo;
+
+        public double DemodBfo
+        {
+            get
+            {
+                return m_DemodBfo;
+            }
+        }
+
+        public override string Tx
+        {
+            get
+            {
+                return "DEMOD_BFO?";
+            }
+        }
+
+        protected override void Parse()
+        {
+            try
+            {
+                if (m_PreparserOutput.Count == 2)
+                {
+                    m_DemodBfo = Double.Parse(m_PreparserOutput[0].Trim().Trim(new char[] { '\"' }), NFI);
+                }
+                else
+                {
+                    m_Error = new CommandError(-1);
+                }
+                return;
+            }
+            catch (Exception) { m_Error = new CommandError(-1); }
+            finally { m_PreparserOutput = null; }
+        }
+
+        #region IQueueable Members
+        protected internal override void OnResponse()
+        {
+            if (ResponseHandler != null)
+            {
+                ResponseHandler(this);
+            }
+        }
+
+        #endregion
+    }
+}

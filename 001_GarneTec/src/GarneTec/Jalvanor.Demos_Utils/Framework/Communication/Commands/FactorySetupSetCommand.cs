@@ -1,0 +1,45 @@
+using System;
+
+namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
+{
+    /// <summary>
+    /// Provides a command to load the factory settings.
+    /// </summary>
+    public class FactorySetupSetCommand : AbstractCommand
+    {
+        /// <summary>
+        /// Delegate that will be called after the response for this command has been received..
+        /// </summary>
+        public ResponseHandlerDelegate<FactorySetupSetCommand> ResponseHandler;
+
+        /// <summary>
+        /// Tx string of the command;
+        /// </summary>
+        public override string Tx
+        {
+            get
+            {
+                return @"SU_DEFAULT";
+            }
+        }
+
+        /// <summary>
+        /// Parses the string that was received after sending the command to the device.
+        /// </summary>
+        protected override void Parse()
+        {
+            m_PreparserOutput = null; // Clean up
+        }
+
+        /// <summary>
+        /// Calls the specific ResponseHandler.
+        /// </summary>
+        protected internal override void OnResponse()
+        {
+            if (ResponseHandler != null)
+            {
+                ResponseHandler(this);
+            }
+        }
+    }
+}
