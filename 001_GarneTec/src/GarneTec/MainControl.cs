@@ -103,7 +103,7 @@ namespace Jalvanor.Utils.Configurator
             switch (e.NewState)
             {
                 case CommunicationManager.ConnectionStates.Connected:
-                    if (e.ErrorCode == CommunicationManager.ErrorCodes.OK)
+                    if (e.ErrorCode == CommunicationManager.ErrorCode.NoError)
                     {
                         tbcConfigurator.Enabled = true;
                         this.ConfigControlsEnabled = true;
@@ -117,7 +117,7 @@ namespace Jalvanor.Utils.Configurator
                     }
                     else
                     {
-                        if (e.ErrorCode == CommunicationManager.ErrorCodes.OK)
+                        if (e.ErrorCode == CommunicationManager.ErrorCode.NoError)
                         {
                             tbcConfigurator.Enabled = true;
                         }
@@ -209,7 +209,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void DeviceDateGet_Handler(DateGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 this.m_LastDeviceDateTime = Command.Date;
 
@@ -223,7 +223,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void DeviceTimeGet_Handler(TimeGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 this.m_LastDeviceDateTime = this.m_LastDeviceDateTime + " " + Command.Time;
 
@@ -246,7 +246,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void DateGet_Handler(DateGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 this.m_LastDeviceDateTime = Command.Date;
 
@@ -260,7 +260,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void TimeGet_Handler(TimeGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 this.m_LastDeviceDateTime = this.m_LastDeviceDateTime + " " + Command.Time;
 
@@ -285,7 +285,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void IPConfigAllGet_Handler(IPConfigAllGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 this.m_LastIPConfigAllGet = Command;
 
@@ -327,7 +327,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void IPServerGet_Handler(IPServerGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 this.m_LastIPServerGet = Command;
 
@@ -353,7 +353,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void IPConfigSet_Handler(IPConfigSetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 Program.SelectedIP = Command.IPAddress;
 
@@ -386,7 +386,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void IPServerSet_Handler(IPServerSetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 Program.SelectedPort = Command.Port.ToString();
 
@@ -408,7 +408,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void IpConfigRenew_Handler(IpConfigRenewCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 MessageBox.Show(m_Shell,
                     "IP configuration written successfully.",
@@ -432,7 +432,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void DateSet_Handler(DateSetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 var cmd = new TimeSetCommand();
 
@@ -455,7 +455,7 @@ namespace Jalvanor.Utils.Configurator
 
         private void TimeSet_Handler(TimeSetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success || Command.Error.Category == ErrorCategory.Warning)
+            if (Command.Error.Category == ErrorCategory.NoError || Command.Error.Category == ErrorCategory.Warning)
             {
                 GetDateTime();
                 MessageBox.Show(m_Shell,

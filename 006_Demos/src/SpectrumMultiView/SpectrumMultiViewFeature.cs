@@ -547,7 +547,7 @@ namespace Jalvanor.Demos.SpectrumMultiView
 
             if ((Cmd != null) && (Cmd.Error != null))
             {
-                if ((Cmd.Error.Category == ErrorCategory.None) ||
+                if ((Cmd.Error.Category == ErrorCategory.NoError) ||
                     (Cmd.Error.Category == ErrorCategory.Warning))
                 {
                     Result = true;

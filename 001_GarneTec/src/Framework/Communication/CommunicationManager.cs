@@ -652,7 +652,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
         #region private members
         private void RemoteSetOldConnect_Handler(RemoteSetCommand Command)
         {
-            if ((Command.Error.Category == ErrorCategory.Success) ||
+            if ((Command.Error.Category == ErrorCategory.NoError) ||
                 (Command.Error.Category == ErrorCategory.Warning) ||
                 ((Command.Error.Category == ErrorCategory.DeviceSelftest) && m_IgnoreSelftestError))
             {
@@ -705,7 +705,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
         }
         private void RemoteGet_Handler(RemoteGetCommand Command)
         {
-            if ((Command.Error.Category == ErrorCategory.Success) ||
+            if ((Command.Error.Category == ErrorCategory.NoError) ||
                 (Command.Error.Category == ErrorCategory.Warning) ||
                 ((Command.Error.Category == ErrorCategory.DeviceSelftest) && m_IgnoreSelftestError))
             {
@@ -763,7 +763,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
         private void SelftestGet_Handler(SelftestDetailGetCommand Command)
         {
-            if ((Command.Error.Category == ErrorCategory.Success) ||
+            if ((Command.Error.Category == ErrorCategory.NoError) ||
                 (Command.Error.Category == ErrorCategory.Warning))
             {
                 if (SelftestMsgBox.Show(Command) == DialogResult.Ignore)
@@ -788,7 +788,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
         private void RemoteSetConnect_Handler(RemoteSetCommand Command)
         {
-            if ((Command.Error.Category == ErrorCategory.Success) ||
+            if ((Command.Error.Category == ErrorCategory.NoError) ||
                 (Command.Error.Category == ErrorCategory.Warning) ||
                 ((Command.Error.Category == ErrorCategory.DeviceSelftest) && m_IgnoreSelftestError))
             {
@@ -809,7 +809,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
         }
         private void ReturnCodeListGet_Handler(ReturnCodeListGetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.Success)
+            if (Command.Error.Category == ErrorCategory.NoError)
             {
                 CommandError.ClearDeviceReturnCodes();
                 for (int i = 0; i < Command.Count; i++)
@@ -842,7 +842,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
         private void DeviceInfoGet_Handler(DeviceInfoGetCommand Command)
         {
-            if ((Command.Error.Category == ErrorCategory.Success) ||
+            if ((Command.Error.Category == ErrorCategory.NoError) ||
                 (Command.Error.Category == ErrorCategory.Warning))
             {
                 m_ProductName = Command.ProductName;
@@ -921,7 +921,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
         private void FWVersionGet_Handler(VersionGetCommand Command)
         {
-            if ((Command.Error.Category == ErrorCategory.Success) ||
+            if ((Command.Error.Category == ErrorCategory.NoError) ||
                 (Command.Error.Category == ErrorCategory.Warning))
             {
                 m_FirmwareVersionRaw = Command.VersionRaw;

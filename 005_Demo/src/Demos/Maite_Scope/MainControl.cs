@@ -928,7 +928,7 @@ namespace Jalvanor.Demos.Scope
 
         private void FormatBinarySet_Handler(FormatBinarySetCommand Command)
         {
-            if (Command.Error.Category == ErrorCategory.None)
+            if (Command.Error.Category == ErrorCategory.NoError)
             {
                 this.m_BinaryFormatSet = true;
                 this.RequestData();
@@ -969,7 +969,7 @@ namespace Jalvanor.Demos.Scope
 
             this.GaplessMeasurement = Command.IsGaplessMode;
 
-            if ((Command.Error.Category != ErrorCategory.None) && (this.IsBinary))
+            if ((Command.Error.Category != ErrorCategory.NoError) && (this.IsBinary))
             {
                 // Fehler im Binärbetrieb könnte die Folge eines wechselnden Byte Reihenfolge sein
                 // -> Ascii einstellen

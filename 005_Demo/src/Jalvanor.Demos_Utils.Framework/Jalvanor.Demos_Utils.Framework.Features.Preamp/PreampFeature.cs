@@ -425,7 +425,7 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Preamp
       {
         switch (Cmd.Error.Category)
         {
-          case ErrorCategory.None:    // No error found
+          case ErrorCategory.NoError:    // No error found
             Result = true;
             break;
           case ErrorCategory.Warning: // No error which cause trouble but should be handled

@@ -4,7 +4,9 @@ namespace Jalvanor.Demos_Utils.Framework.Communication {
         UNKNOWN,
         SRM,
         NRA,
-        IDA
+        IDA,
+        PSM,
+        MFA
     }
     public delegate void ConnectionStateChangedEventHandler(object sender, ConnectionStateChangedEventArgs e);
 }
@@ -16,7 +18,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Protocol {
         ErrorUnreachable,
         ErrorPortOpenError,
         ErrorReadError,
-        ErrorReadTimeOut
+        ErrorReadTimeOut = -2,
+        ErrorCommandParserError = -1,
+        ErrorBinaryParser = -3,
+        ErrorBinaryDataVersion = -4,
+        ErrorCommunicationCancelled = -5
     }
     internal interface IProtocol{
         #region Interface Properties
@@ -186,7 +192,8 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands {
         ARMED,
         TRIGGERED,
         WAIT_NEXT_TRIGGER,
-        STOPPED
+        STOPPED,
+        IDLE
     }
 
     public enum SpectrumAvgMethod {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 {
-    public class ScopeBaseGetCommand : AbstractCommand
+    public abstract class ScopeBaseGetCommand : AbstractCommand
     {
         #region PUBLIC Properties
 

@@ -209,14 +209,14 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             {
                 if (m_BinaryStruct.BaseHeader.unDataVersion < 1)
                 {
-                    m_Error = new CommandError(CommandError.CommandErrorTypes.ERR_CODE_SCOPE_BINARY_DATA_VERSION);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryDataVersion);
                     return;
                 }
 
                 // validata length
                 if (m_BinaryStruct.BaseHeader.ulNumberOfDatablock * m_BinaryStruct.BaseHeader.ulLengthOfDatablock != Convert.ToUInt32(BinaryOutput.Length - BinaryOutputOffset))
                 {
-                    m_Error = new CommandError(CommandError.CommandErrorTypes.ERR_CODE_SCOPE_BINARY_INVALID_SIZE);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
                     return;
                 }
 
@@ -313,7 +313,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             }
             catch (Exception)
             {
-                m_Error = new CommandError(CommandError.CommandErrorTypes.ERR_CODE_DATA_PARSER_ERROR);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -166,12 +166,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(CommandError.CommandErrorTypes.ERR_CODE_DATA_PARSER_ERROR);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(CommandError.CommandErrorTypes.ERR_CODE_DATA_PARSER_ERROR);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

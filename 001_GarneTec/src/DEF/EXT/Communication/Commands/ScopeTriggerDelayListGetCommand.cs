@@ -122,7 +122,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             }
             catch (Exception)
             {
-                m_Error = new CommandError(CommandError.CommandErrorTypes.ERR_CODE_DATA_PARSER_ERROR);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

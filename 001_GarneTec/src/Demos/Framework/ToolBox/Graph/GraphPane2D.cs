@@ -1231,7 +1231,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
             }
             if (lgo2d1 != null && (!m_ClientRectIntern.IsEmpty))
             {
-                if (lgo2d1.PixelCompressed == PixelCompressionMode.None)
+                if (lgo2d1.PixelCompressed == PixelCompressionMode.NONE)
                 {
                     this.RecalcRefPointsNormal(obj, lgo2d1);
                 }
@@ -2158,20 +2158,20 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
             m_YPos1 = m_ClientArea.Y;
             m_YPos2 = m_ClientArea.Bottom - m_Offset;
 
-            if ((m_Border & BorderLines.LeftBorder) > 0)
+            if ((m_Border & BorderLines.Left) > 0)
             {
                 g.DrawLine(m_BorderPen, m_XPos1, m_ClientArea.Y, m_XPos1, m_ClientArea.Bottom);
             }
-            if ((m_Border & BorderLines.RightBorder) > 0)
+            if ((m_Border & BorderLines.Right) > 0)
             {
                 g.DrawLine(m_BorderPen, m_XPos2, m_ClientArea.Y, m_XPos2, m_ClientArea.Bottom);
             }
 
-            if ((m_Border & BorderLines.TopBorder) > 0)
+            if ((m_Border & BorderLines.Top) > 0)
             {
                 g.DrawLine(m_BorderPen, m_ClientArea.X, m_YPos1, m_ClientArea.Right, m_YPos1);
             }
-            if ((m_Border & BorderLines.BottomBorder) > 0)
+            if ((m_Border & BorderLines.Bottom) > 0)
             {
                 g.DrawLine(m_BorderPen, m_ClientArea.X, m_YPos2, m_ClientArea.Right, m_YPos2);
             }

@@ -312,7 +312,7 @@ namespace Jalvanor.Demos_Utils.Framework.Shell
                     OnDisconnected();
                     break;
                 case CommunicationManager.ConnectionStates.Connected:
-                    if (e.ErrorCode == ConnectionState.ErrorCodes.None)
+                    if (e.ErrorCode == CommunicationManager.ErrorCode.NoError)
                     {
                         this.m_IsStartup = true;
                         ResetFeatureDisplayControls();
@@ -378,7 +378,7 @@ namespace Jalvanor.Demos_Utils.Framework.Shell
             bool isValid = false;
             if ((Cmd != null) && (Cmd.Error != null))
             {
-                if (Cmd.Error.Category == ErrorCategory.None)
+                if (Cmd.Error.Category == ErrorCategory.NoError)
                 {
                     isValid = true;
                 }

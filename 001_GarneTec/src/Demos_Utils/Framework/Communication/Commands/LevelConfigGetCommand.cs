@@ -111,11 +111,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                     ParseConfig(m_PreparserOutput);
                 }
                 else
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);    
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);    
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

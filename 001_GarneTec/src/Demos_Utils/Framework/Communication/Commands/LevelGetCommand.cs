@@ -113,11 +113,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                     ParseLevel(m_PreparserOutput, NoOfTraces);
                 }
                 else
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);    
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);    
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -52,7 +52,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 if (oStream.Length == NumberOfBytes)
                     m_Screenshot = Image.FromStream(oStream);
                 else
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);    
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);    
             }
         }
 
@@ -71,11 +71,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                     ParseImage(int.Parse(m_PreparserOutput[(int)ReturnValues.NumberOfBytes]), m_PreparserOutput[(int)ReturnValues.PixelData]);
                 }
                 else
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

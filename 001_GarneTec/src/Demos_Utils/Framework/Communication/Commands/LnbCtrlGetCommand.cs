@@ -45,11 +45,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                     m_IsPowerOn = (m_PreparserOutput[(int)ReturnValues.LNBCTRLState].Contains("ON"));
                 }
                 else
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);    
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);    
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -51,7 +51,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 {
                     if (Error.ErrorNo == 411)
                         m_PreampState = Preamp_States.UNPLUGGED;
-                    else if (Error.Category == CommandError.ErrorCategories.General)
+                    else if (Error.Category == ErrorCategory.NoError)
                     {
                         if (m_PreparserOutput[0].Contains("ON")) 
                             m_PreampState = Preamp_States.ON;
@@ -62,11 +62,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                         m_PreampState = Preamp_States.NOT_SUPPORTED; 
                 }
                 else
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

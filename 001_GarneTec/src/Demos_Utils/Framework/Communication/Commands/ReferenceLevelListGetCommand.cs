@@ -96,7 +96,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -43,12 +43,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);    
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);    
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError((int)CommandError.DefinedErrorCodes.GeneralCommandParserError);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

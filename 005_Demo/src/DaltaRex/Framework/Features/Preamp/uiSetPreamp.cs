@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Widgets;
-using Jalvanor.Demos_Utils.Framework.Common;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
 using System.Globalization;
 using Jalvanor.Demos_Utils.Framework.Features.Demod;

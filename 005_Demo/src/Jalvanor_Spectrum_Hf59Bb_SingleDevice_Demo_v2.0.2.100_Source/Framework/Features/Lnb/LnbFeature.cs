@@ -340,7 +340,7 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Lnb
 			{
 				switch (Cmd.Error.Category)
 				{
-					case ErrorCategory.None:
+					case ErrorCategory.NoError:
 					case ErrorCategory.Warning:
 						bRes = true;
 						break;

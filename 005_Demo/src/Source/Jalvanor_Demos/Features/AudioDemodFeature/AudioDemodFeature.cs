@@ -521,7 +521,7 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Demod
             if (Cmd != null && Cmd.Error != null)
             {
                 // No error occurred.
-                if (Cmd.Error.Category == ErrorCategory.None)
+                if (Cmd.Error.Category == ErrorCategory.NoError)
                 {
                     retVal = true;
                 }

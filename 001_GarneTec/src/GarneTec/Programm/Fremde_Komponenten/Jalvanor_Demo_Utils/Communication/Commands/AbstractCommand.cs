@@ -257,9 +257,9 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands {
 					}
 				}
 			}
-			//Solange nur ACK-Antworten behandelt werden int der Fehlercode 0 (also nicht m_Error.Category == ErrorCategory.OK;
+			//Solange nur ACK-Antworten behandelt werden int der Fehlercode 0 (also nicht m_Error.Category == ErrorCategory.NoError;
 			//sonst liegt ein Parserfehler vor und wird auch nicht geparst.
-			if ((AllowErrors) || (m_Error.Category == ErrorCategory.OK) || (m_Error.Category == ErrorCategory.Warning))
+			if ((AllowErrors) || (m_Error.Category == ErrorCategory.NoError) || (m_Error.Category == ErrorCategory.Warning))
 			    Parse();
 			m_PreparserOutput = null;
 		}
