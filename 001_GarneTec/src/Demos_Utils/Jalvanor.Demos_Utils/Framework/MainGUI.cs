@@ -852,7 +852,7 @@ namespace Jalvanor.Demos_Utils.Framework.Shell
 			string ClientVersion = this.ClientVersion;
 
 			FileInfo fi = new FileInfo(GetType().Assembly.Location);
-			string configFile = fi.DirectoryName + "\\" + ClientName + ".confxml";
+			string configFile = Path.Combine(fi.DirectoryName, ClientName + ".confxml");
 			if (File.Exists(configFile))
 			{
 				XmlTextReader txtReader = new XmlTextReader(configFile);
@@ -987,7 +987,7 @@ namespace Jalvanor.Demos_Utils.Framework.Shell
 			}
 
 			FileInfo fi = new FileInfo(GetType().Assembly.Location);
-			string configFile = fi.DirectoryName + "\\" + ClientName + ".confxml";
+			string configFile = Path.Combine(fi.DirectoryName, ClientName + ".confxml");
 
 			try
 			{

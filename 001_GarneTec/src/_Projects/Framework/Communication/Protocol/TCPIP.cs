@@ -324,6 +324,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Protocol
                             }
                         }
                     }
+                    else
+                    {
+                        // time out reached without an answer
+                        break;
+                    }
                 }
             }
             catch 
@@ -404,6 +409,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Protocol
                                 }
                             }
                         }
+                    }
+                    else
+                    {
+                        // time out reached without an answer
+                        break;
                     }
                 }
             }

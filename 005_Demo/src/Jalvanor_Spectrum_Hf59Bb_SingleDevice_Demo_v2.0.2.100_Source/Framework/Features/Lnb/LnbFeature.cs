@@ -233,6 +233,8 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Lnb
 				m_ConfigData.IsHighBand = ui.IsHighBand;
 				m_ConfigData.IsVoltCorrOn = ui.IsVoltCorrOn;
 
+				// a single operation, not a loop over all features
+				m_IsLoop = false;
 				SetLnbProperties();
 				bres = true;
 			}
