@@ -276,6 +276,20 @@ namespace Jalvanor.Tests
         }
 
         /// <summary>
+        /// Presses a key on the form as the keyboard would (KeyDown then KeyUp), without waiting for what it opens.
+        /// </summary>
+        public static void PressKey(Form Form, Keys KeyData)
+        {
+            MethodInfo down = typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic);
+            MethodInfo up = typeof(Control).GetMethod("OnKeyUp", BindingFlags.Instance | BindingFlags.NonPublic);
+            Post(() =>
+            {
+                down.Invoke(Form, new object[] { new KeyEventArgs(KeyData) });
+                up.Invoke(Form, new object[] { new KeyEventArgs(KeyData) });
+            });
+        }
+
+        /// <summary>
         /// Reads a private or protected field of the object (the tests look into the programs as a user looks at the screen).
         /// </summary>
         public static T Field<T>(object Target, string Name)

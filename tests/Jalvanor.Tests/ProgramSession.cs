@@ -136,6 +136,7 @@ namespace Jalvanor.Tests
         {
             try
             {
+                CloseStrayForms();
                 if (!Gui.Run(() => Shell.IsDisposed))
                 {
                     Gui.Post(() => Shell.Close());
