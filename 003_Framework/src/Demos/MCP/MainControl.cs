@@ -390,7 +390,7 @@ namespace Jalvanor.Demos.MultiChannelPower
                     break;
             }
             tsddbResultType.Text = m_TraceLabelText;
-            dspProperties02.Value04Designator = m_TraceLabelText + ":";
+            dspProperties02.Value01Designator = m_TraceLabelText + ":";
 
             grvBargraph.Enabled = true;
             tbvTable.Enabled = true;

@@ -150,8 +150,8 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
 
             if (m_GUI.OnConfirm())
             {
-                this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 m_PendingCloseHandled = true;
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
         }
@@ -179,8 +179,8 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
 
             if (m_GUI.OnConfirm())
             {
-                this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 m_PendingCloseHandled = true;
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
         }
