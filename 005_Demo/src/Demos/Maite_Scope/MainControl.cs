@@ -1505,8 +1505,9 @@ namespace Jalvanor.Demos.Scope
 
                 if ((minMinY < double.MaxValue) && (maxMaxY > double.MinValue))
                 {
-                    minMinY *= 1.05;
-                    maxMaxY *= 0.95;
+                    double span = maxMaxY - minMinY;
+                    minMinY -= span * 0.05;
+                    maxMaxY += span * 0.05;
 
                     if (m_LastDataCommand.ContainsIQ)
                     {

@@ -6,7 +6,6 @@ using System.Xml;
 
 using Jalvanor.Demos_Utils.Framework.Shell;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
-using Jalvanor.Demos_Utils.Framework.Shell.DockingPanels;
 using Jalvanor.Demos_Utils.Framework.ToolBox;
 
 #endregion  Using Directives

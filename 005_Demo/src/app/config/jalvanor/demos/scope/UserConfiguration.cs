@@ -6,7 +6,6 @@ using Jalvanor.Demos_Utils.Framework.Communication;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
 using Jalvanor.Demos_Utils.Framework.Shell;
 using Jalvanor.Demos_Utils.Framework.ToolBox;
-using Jalvanor.Demos_Utils.Framework.Shell.DockingPanels.Data;
 
 #endregion  Using Directives
 
