@@ -48,7 +48,7 @@ namespace Jalvanor.Utils.CyreTix
             m_SettingsDataManager                           = new XmlDataManager<AppSettings>(this);
             m_SettingsDataManager.AutoSetTitle();                                              
             m_SettingsDataManager.FileVersion               = this.NVersion;
-            m_SettingsDataManager.FullFileName              = new System.IO.FileInfo(GetType().Assembly.Location).DirectoryName + "\\" + ProductName + ".confxml";
+            m_SettingsDataManager.FullFileName              = System.IO.Path.Combine(new System.IO.FileInfo(GetType().Assembly.Location).DirectoryName, ProductName + ".confxml");
             m_SettingsDataManager.FileComment               = "CyreTix application configuration file.";
             m_SettingsDataManager.Message                  += new MessageEventHandler(m_SettingsDataManager_Message);
 
@@ -660,7 +660,17 @@ namespace Jalvanor.Utils.CyreTix
 
                 if ((row >= 0) && (row < m_DeviceDataList.Count))
                 {
-                    System.Diagnostics.Process.Start("http://" + m_DeviceDataList[row].IP.ToString());
+                    string url = "http://" + m_DeviceDataList[row].IP.ToString();
+
+                    // Mono 6 no longer hands an address to the desktop (mono/mono#19836): give it to xdg-open there
+                    if (Environment.OSVersion.Platform == PlatformID.Unix)
+                    {
+                        System.Diagnostics.Process.Start("xdg-open", url);
+                    }
+                    else
+                    {
+                        System.Diagnostics.Process.Start(url);
+                    }
                 }
             }
             catch (Exception exp)

@@ -144,7 +144,7 @@ namespace Jalvanor.Utils.CyreTix {
             this.ipbSearchMask.Name = "ipbSearchMask";
             this.ipbSearchMask.Size = new System.Drawing.Size(150, 20);
             this.ipbSearchMask.TabIndex = 0;
-            this.ipbSearchMask.Value = ((System.Net.IPAddress)(resources.GetObject("ipbSearchMask.Value")));
+            this.ipbSearchMask.Value = System.Net.IPAddress.Any;
             // 
             // SettingsBox
             // 
