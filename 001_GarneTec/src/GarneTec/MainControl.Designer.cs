@@ -170,7 +170,7 @@ namespace Jalvanor.Utils.Configurator
             this.ipbGateway.Name = "ipbGateway";
             this.ipbGateway.Size = new System.Drawing.Size(150, 20);
             this.ipbGateway.TabIndex = 2;
-            this.ipbGateway.Value = ((System.Net.IPAddress)(resources.GetObject("ipbGateway.Value")));
+            this.ipbGateway.Value = System.Net.IPAddress.Parse("0.0.0.0");
             this.ipbGateway.AddressEntryCompleted += new System.EventHandler(this.ipbGateway_AddressEntryCompleted);
             // 
             // ipbSubnetMask
@@ -182,7 +182,7 @@ namespace Jalvanor.Utils.Configurator
             this.ipbSubnetMask.Name = "ipbSubnetMask";
             this.ipbSubnetMask.Size = new System.Drawing.Size(150, 20);
             this.ipbSubnetMask.TabIndex = 1;
-            this.ipbSubnetMask.Value = ((System.Net.IPAddress)(resources.GetObject("ipbSubnetMask.Value")));
+            this.ipbSubnetMask.Value = System.Net.IPAddress.Parse("0.0.0.0");
             // 
             // ipbIPAddress
             // 
@@ -193,7 +193,7 @@ namespace Jalvanor.Utils.Configurator
             this.ipbIPAddress.Name = "ipbIPAddress";
             this.ipbIPAddress.Size = new System.Drawing.Size(150, 20);
             this.ipbIPAddress.TabIndex = 0;
-            this.ipbIPAddress.Value = ((System.Net.IPAddress)(resources.GetObject("ipbIPAddress.Value")));
+            this.ipbIPAddress.Value = System.Net.IPAddress.Parse("0.0.0.0");
             // 
             // labelSubnet
             // 

@@ -8,7 +8,6 @@ using Jalvanor.Demos_Utils.Framework.ToolBox.Widgets;
 
 using Jalvanor.Demos_Utils.Framework.Communication;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
-using Jalvanor.Demos_Utils.Framework.Communication.Interfaces.Standard;
 
 using Jalvanor.Demos_Utils.Framework.Shell;
 
@@ -229,7 +228,7 @@ namespace Jalvanor.Utils.Configurator
 
                 try
                 {
-                    DateTime dtt = DateTime.Parse(this.m_LastDeviceDateTime);
+                    DateTime dtt = DateTime.Parse(this.m_LastDeviceDateTime, this.m_Culture);
                     this.txbDateTimeDevice.Text = dtt.ToString();
                     this.txbDateTimePC.Text = DateTime.Now.ToString();
                 }
