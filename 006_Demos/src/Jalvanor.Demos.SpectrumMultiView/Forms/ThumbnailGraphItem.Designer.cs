@@ -48,7 +48,7 @@ namespace Jalvanor.Demos.SpectrumMultiView
             this.thumbnailGraph1.MainGridColor = System.Drawing.Color.Gray;
             this.thumbnailGraph1.MouseZoomEnabled = false;
             this.thumbnailGraph1.Name = "thumbnailGraph1";
-            this.thumbnailGraph1.NFI = ((System.Globalization.NumberFormatInfo)(resources.GetObject("thumbnailGraph1.NFI")));
+            this.thumbnailGraph1.NFI = (System.Globalization.NumberFormatInfo)System.Globalization.NumberFormatInfo.InvariantInfo.Clone();
             this.thumbnailGraph1.Size = new System.Drawing.Size(982, 611);
             this.thumbnailGraph1.SubGridColor = System.Drawing.Color.LightGray;
             this.thumbnailGraph1.TabIndex = 0;

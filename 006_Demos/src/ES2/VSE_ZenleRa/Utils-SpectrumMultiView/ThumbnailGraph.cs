@@ -11,7 +11,6 @@ using Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
 using System.Collections.Generic;
 using System.Globalization;
-using Jalvanor.Demos_Utils.PNGMailer;
 using Jalvanor.Demos_Utils.Framework.ToolBox;
 
 namespace Jalvanor.Demos.SpectrumMultiView

@@ -206,6 +206,7 @@ namespace Jalvanor.Demos.SpectrumMultiView
         private void m_Data_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
             if (m_Data == null) { return; }
+            m_DataBindingSource.ResetBindings(false);  // Mono's bindings don't follow the item's PropertyChanged
 
             if (e.PropertyName.Equals(string.Empty) || e.PropertyName.Equals("Fmin") || e.PropertyName.Equals("Fmax"))
             {

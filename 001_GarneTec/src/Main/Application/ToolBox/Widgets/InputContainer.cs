@@ -150,8 +150,9 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
 
             if (m_GUI.OnConfirm())
             {
-                this.DialogResult = System.Windows.Forms.DialogResult.OK;
+                // handled first: setting DialogResult may already raise FormClosing (Mono)
                 m_PendingCloseHandled = true;
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
         }
@@ -179,8 +180,9 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
 
             if (m_GUI.OnConfirm())
             {
-                this.DialogResult = System.Windows.Forms.DialogResult.OK;
+                // handled first: setting DialogResult may already raise FormClosing (Mono)
                 m_PendingCloseHandled = true;
+                this.DialogResult = System.Windows.Forms.DialogResult.OK;
                 this.Close();
             }
         }
