@@ -106,6 +106,34 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
+        public void BinaryReplyIsParsedAndATextReplyInsteadIsAReadError()
+        {
+            using (DeviceStandIn device = new DeviceStandIn())
+            {
+                device.Start(0);
+                CommunicationManager manager = Connect(device);
+
+                SpectrumBinaryGetCommand all = new SpectrumBinaryGetCommand();
+                all.TraceToRequest = "ALL";
+                Send(manager, all, h => all.ResponseHandler = c => h((SpectrumBinaryGetCommand)c));
+                Assert.Equal(ErrorCategory.NoError, all.Error.Category);
+                Assert.Equal(6, all.TraceCount);
+                Assert.Equal("MAX_AVG", all[5].Name);
+                Assert.Equal(501, all[0].NoOfValues);
+                Assert.Equal(0.0, all.Fmin);
+                Assert.Equal(4e6, all.DeltaF);
+
+                device.SetReturnCode("SPECTRUM_BINARY?", 411);
+                SpectrumBinaryGetCommand refused = new SpectrumBinaryGetCommand();
+                refused.TraceToRequest = "ACT";
+                Send(manager, refused, h => refused.ResponseHandler = c => h((SpectrumBinaryGetCommand)c));
+                Assert.Equal(408, refused.Error.ErrorNo);
+                Assert.Equal(ErrorCategory.Communication, refused.Error.Category);
+                Gui.Run(() => manager.Close());
+            }
+        }
+
+        [Fact]
         public void QueryLeftUnansweredEndsInTheTimeoutError()
         {
             using (DeviceStandIn device = new DeviceStandIn())

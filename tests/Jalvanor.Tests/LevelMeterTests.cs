@@ -171,6 +171,21 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
+        public void ErrorReturnCodeIsShownWithItsMessageAndTheConnectionClosed()
+        {
+            using (ProgramSession session = StartAndWaitForValues())
+            {
+                session.Device.SetReturnCode("LEVEL?", 422);
+
+                string message = Gui.Answer("Communication", "OK");
+
+                Assert.Contains("Error while communication", message);
+                Assert.Contains("Low battery!", message);
+                Gui.WaitUntil(() => session.State == CommunicationManager.ConnectionStates.NotConnected, "connection closed");
+            }
+        }
+
+        [Fact]
         public void LnbDialogSwitchesTheLnbAndTheTabShowsIt()
         {
             using (ProgramSession session = StartAndWaitForValues())
