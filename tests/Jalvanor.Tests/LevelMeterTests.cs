@@ -191,6 +191,7 @@ namespace Jalvanor.Tests
             using (ProgramSession session = StartAndWaitForValues())
             {
                 ToolStrip menu = session.Control<ToolStrip>("tsMenu");
+                session.Device.ClearReceived();
                 session.Click(Gui.Run(() => menu.Items["tsbLnb"] ?? FindItem(menu, "LNB...")));
                 Form dialog = Gui.WaitForForm("LNB");
                 Gui.Run(() => Gui.Find<RadioButton>(dialog, "rdbLnbOn").Checked = true);
@@ -199,6 +200,8 @@ namespace Jalvanor.Tests
                 Gui.WaitUntil(() => session.Device.LnbOn, "LNB switched on");
                 TabControl tabs = session.Control<TabControl>("tbcDisplay");
                 Gui.WaitUntil(() => Gui.AllText(tabs).Contains("On"), "LNB tab shows the state");
+                Gui.WaitUntil(() => session.Device.Received.Contains("LEVEL? ALL"), "measurement goes on");
+                Assert.DoesNotContain(session.Device.Received, r => r.StartsWith("DEMOD_MODE ") || r.StartsWith("ANT_HANDLE_PREAMP "));
             }
         }
 

@@ -381,7 +381,7 @@ namespace Jalvanor.Tests
             string file;
             using (ProgramSession first = new ProgramSession(() => new MainControl(), false))
             {
-                file = ProgramSession.SettingsFile(first.MainControl);
+                file = ProgramSession.SettingsFile(first.MainControl.GetType());
             }
             XmlDocument settings = new XmlDocument();
             settings.Load(file);

@@ -30,7 +30,7 @@ namespace Jalvanor.Tests
                 MainControl = CreateMainControl();
                 if (!KeepSettings)
                 {
-                    File.Delete(SettingsFile(MainControl));
+                    File.Delete(SettingsFile(MainControl.GetType()));
                 }
                 Shell = new MainGUI(args, MainControl, false, true);
                 Shell.Show();
@@ -83,10 +83,10 @@ namespace Jalvanor.Tests
         /// <summary>
         /// The settings file MainGUI keeps for a program.
         /// </summary>
-        public static string SettingsFile(IShellControlBase MainControl)
+        public static string SettingsFile(Type MainControlType)
         {
             string folder = Path.GetDirectoryName(typeof(MainGUI).Assembly.Location);
-            return Path.Combine(folder, MainControl.GetType().Assembly.GetName().Name + ".confxml");
+            return Path.Combine(folder, MainControlType.Assembly.GetName().Name + ".confxml");
         }
 
         private ToolStripItem[] StatusItems()

@@ -170,6 +170,7 @@ namespace Jalvanor.Tests
                 Gui.Run(() => session.Shell.ShellApplConfiguration.NumberOfLogLines = 7);
             }
 
+            Assert.True(File.Exists(ProgramSession.SettingsFile(typeof(MainControl))));
             using (ProgramSession session = new ProgramSession(() => new MainControl(), false, null, true))
             {
                 Assert.Equal(7, Gui.Run(() => session.Shell.ShellApplConfiguration.NumberOfLogLines));
