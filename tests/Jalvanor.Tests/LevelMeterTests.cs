@@ -1,7 +1,10 @@
 using System.Collections;
+using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Jalvanor.Demos.LevelMeter;
 using Jalvanor.Demos_Utils.Framework.Communication;
+using Jalvanor.Demos_Utils.Framework.Features.Lnb;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Widgets;
 using Xunit;
@@ -194,12 +197,29 @@ namespace Jalvanor.Tests
                 session.Device.ClearReceived();
                 session.Click(Gui.Run(() => menu.Items["tsbLnb"] ?? FindItem(menu, "LNB...")));
                 Form dialog = Gui.WaitForForm("LNB");
-                Gui.Run(() => Gui.Find<RadioButton>(dialog, "rdbLnbOn").Checked = true);
+                Gui.Run(() =>
+                {
+                    Control buttons = Gui.Find<Button>(dialog, null).Parent;
+                    foreach (string name in new[] { "rdbLnbOn", "rdbLnbHorizontal", "rdbLnbHighBand", "rdbVoltageCorrectionOn" })
+                    {
+                        RadioButton option = Gui.Find<RadioButton>(dialog, name);
+                        Assert.True(dialog.PointToClient(option.PointToScreen(new Point(0, option.Height))).Y <= buttons.Top, name + " lies under the buttons");
+                        option.Checked = true;
+                    }
+                });
                 Gui.ClickButton(dialog, "OK");
 
-                Gui.WaitUntil(() => session.Device.LnbOn, "LNB switched on");
-                TabControl tabs = session.Control<TabControl>("tbcDisplay");
-                Gui.WaitUntil(() => Gui.AllText(tabs).Contains("On"), "LNB tab shows the state");
+                Gui.WaitUntil(() => session.Device.Received.Contains("LNB_CTRL_VOLTAGE_CORRECTION ON"), "LNB settings sent");
+                Assert.Contains("LNB_CTRL_POL HORIZONTAL", session.Device.Received);
+                Assert.Contains("LNB_CTRL_BAND HIGH", session.Device.Received);
+                Display tab = Gui.Run(() => Gui.Field<Display>(session.Control<LnbFeature>("m_LnbFeature"), "dspLnb01"));
+                Gui.WaitUntil(() => tab.Value01Text + tab.Value02Text + tab.Value03Text + tab.Value04Text == "OnHorizontalHighOn", "LNB tab shows the settings");
+
+                session.Click(Gui.Run(() => menu.Items["tsbLnb"] ?? FindItem(menu, "LNB...")));
+                dialog = Gui.WaitForForm("LNB");
+                Gui.Run(() => Gui.Find<RadioButton>(dialog, "rdbLnbOff").Checked = true);
+                Gui.ClickButton(dialog, "OK");
+                Gui.WaitUntil(() => !session.Device.LnbOn && tab.Value01Text == "Off", "LNB tab shows power off");
                 Gui.WaitUntil(() => session.Device.Received.Contains("LEVEL? ALL"), "measurement goes on");
                 Assert.DoesNotContain(session.Device.Received, r => r.StartsWith("DEMOD_MODE ") || r.StartsWith("ANT_HANDLE_PREAMP "));
             }
@@ -219,6 +239,26 @@ namespace Jalvanor.Tests
                 Gui.WaitUntil(() => session.Device.DemodMode == "FM", "demodulation FM");
                 TabControl tabs = session.Control<TabControl>("tbcDisplay");
                 Gui.WaitUntil(() => Gui.AllText(tabs).Contains("FM"), "Audio/Demod tab shows the mode");
+            }
+        }
+
+        [Fact]
+        public void SavedConfigurationHoldsTheDevicesMuteState()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "jalvanor-tests-mute.xml");
+            File.Delete(file);
+            Jalvanor.Stubs.DeviceStandIn device = new Jalvanor.Stubs.DeviceStandIn();
+            device.Start(0);
+            device.Answer("AUDIO_MUTE ON");
+            using (ProgramSession session = new ProgramSession(() => new MainControl(), true, device))
+            {
+                session.WaitConnected();
+                Gui.WaitUntil(() => device.Received.Contains("LEVEL? ALL"), "configuration read");
+                session.Click(session.ShellMenu("tsmiSaveConfiguration"));
+                Gui.AnswerFileDialog("Save user configuration", file);
+
+                Gui.WaitUntil(() => File.Exists(file) && new FileInfo(file).Length > 0, "configuration saved");
+                Assert.Contains("<IsMuted>true</IsMuted>", File.ReadAllText(file));
             }
         }
 

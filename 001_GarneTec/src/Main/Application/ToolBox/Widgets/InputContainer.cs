@@ -284,7 +284,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.AutoSize = true;
+            this.AutoSize = false;
             this.ClientSize = new System.Drawing.Size(220, 97);
             this.Controls.Add(this.pnlClient);
             this.Controls.Add(this.pnlButtons);

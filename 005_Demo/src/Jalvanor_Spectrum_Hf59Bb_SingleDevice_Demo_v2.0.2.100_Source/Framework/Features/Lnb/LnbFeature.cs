@@ -389,9 +389,13 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Lnb
 					currentCmd.ResponseHandler = LnbCtrlPolGet_Handler;
 					OnSendCmd(currentCmd);
 				}
-				else if (ReadConfigurationCompleted != null)
+				else
 				{
-					ReadConfigurationCompleted(this, new DemoFeatureEventArgs(this, m_IsLoop));
+					UpdateDisplayControls();
+					if (ReadConfigurationCompleted != null)
+					{
+						ReadConfigurationCompleted(this, new DemoFeatureEventArgs(this, m_IsLoop));
+					}
 				}
 
 			}

@@ -699,10 +699,10 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Demod
 
                 this.UpdateDisplayControls();
 
-                if (this.ReadConfigurationCompleted != null)
-                {
-                    ReadConfigurationCompleted(this, new DemoFeatureEventArgs(this, this.m_IsLoop));
-                }
+                // Continue config read sequence.
+                var cmd = new AudioMuteGetCommand();
+                cmd.ResponseHandler = AudioMuteGet_Handler;
+                OnSendCmd(cmd);
             }
         }
 
