@@ -234,6 +234,37 @@ namespace Jalvanor.Tests
                 Gui.WaitUntil(() => session.Shell.IsDisposed || !session.Shell.Visible, "shell closed", Timeout);
             }
         }
+
+        [Fact]
+        public void ExitSavesTheConnectionTheDialogOffersAtTheNextStart()
+        {
+            int port;
+            using (ProgramSession session = new ProgramSession(() => new MainControl(), false))
+            {
+                port = session.Device.Port;
+                session.Click(session.ShellMenu("toolStripMenuItemConnectTCPIP"));
+                Form dialog = Gui.WaitForForm("Connect TCP/IP");
+                Gui.Run(() =>
+                {
+                    Gui.Find<IPBox>(dialog, "ipbAddress").Value = System.Net.IPAddress.Loopback;
+                    Gui.Find<NumericUpDown>(dialog, "nudPort").Value = port;
+                });
+                Gui.ClickButton(dialog, "OK");
+                WaitState(session, CommunicationManager.ConnectionStates.OnDemand);
+
+                session.Click(session.ShellMenu("toolStripMenuItemExit"));
+                Gui.WaitUntil(() => session.Shell.IsDisposed || !session.Shell.Visible, "shell closed", Timeout);
+            }
+            using (ProgramSession session = new ProgramSession(() => new MainControl(), false, null, true))
+            {
+                session.Click(session.ShellMenu("toolStripMenuItemConnectTCPIP"));
+                Form dialog = Gui.WaitForForm("Connect TCP/IP");
+
+                Assert.Equal("127.0.0.1", Gui.Run(() => Gui.Find<IPBox>(dialog, "ipbAddress").Value.ToString()));
+                Assert.Equal(port, Gui.Run(() => (int)Gui.Find<NumericUpDown>(dialog, "nudPort").Value));
+                Gui.ClickButton(dialog, "Cancel");
+            }
+        }
         #endregion
 
         #region Rules and error paths

@@ -104,6 +104,21 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
+        public void CloseWhileConnectedSwitchesRemoteOffAndSavesTheSettings()
+        {
+            using (ProgramSession session = new ProgramSession(() => new MainControl()))
+            {
+                session.WaitConnected();
+
+                Gui.Post(() => session.Shell.Close());
+
+                Gui.WaitUntil(() => session.Shell.IsDisposed || !session.Shell.Visible, "shell closed");
+                Assert.Contains("REMOTE OFF", session.Device.Received);
+                Assert.Contains("<LastTcpIpPort>" + session.Device.Port + "<", File.ReadAllText(ProgramSession.SettingsFile(typeof(MainControl))));
+            }
+        }
+
+        [Fact]
         public void ShutDownAsksAndSendsPowerOff()
         {
             using (ProgramSession session = new ProgramSession(() => new MainControl()))

@@ -781,7 +781,8 @@ namespace Jalvanor.Demos_Utils.Framework.Shell
 						m_CommManager.Disconnect(false);
 					}
 
-					e.Cancel = true;
+					// A disconnect that completed at once (on-demand) has reset m_MustCloseForm: close now
+					e.Cancel = m_MustCloseForm;
 				}
 				else
 				{
