@@ -37,6 +37,7 @@ namespace Jalvanor.Stubs
 
         private string m_ProductName;
         private bool m_RemoteOn;
+        private bool m_SelftestFailed;
         private string m_Mode = "LEVEL";
         private string m_Unit = "dBm";
         private DateTime m_SweepStart = DateTime.UtcNow;
@@ -93,6 +94,15 @@ namespace Jalvanor.Stubs
         {
             get { lock (m_Lock) { return m_RemoteOn; } }
             set { lock (m_Lock) { m_RemoteOn = value; } }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the device's self test failed: REMOTE? then answers 430 and SELFTEST_DETAIL? lists the failed test.
+        /// </summary>
+        public bool SelftestFailed
+        {
+            get { lock (m_Lock) { return m_SelftestFailed; } }
+            set { lock (m_Lock) { m_SelftestFailed = value; } }
         }
 
         /// <summary>
@@ -568,7 +578,8 @@ namespace Jalvanor.Stubs
 
         private void RegisterCommonCommands()
         {
-            On("REMOTE?", a => Reply(m_RemoteOn ? "ON" : "OFF"));
+            On("REMOTE?", a => m_SelftestFailed ? (m_RemoteOn ? "ON" : "OFF") + ",430" : Reply(m_RemoteOn ? "ON" : "OFF"));
+            On("SELFTEST_DETAIL?", a => ListReply(SelftestDetails()));
             On("REMOTE", a => { m_RemoteOn = a.ToUpperInvariant().Contains("ON"); return "0"; });
             On("RETURN_CODE_LIST?", a => ListReply(ReturnCodes));
             On("DEV_INFO?", a => Reply(Quote(m_ProductName), Quote("3006/01"), Quote("A-0042"), Quote("SRA-01"), Quote("V2.1.0 build 130"),
@@ -589,6 +600,19 @@ namespace Jalvanor.Stubs
                 return Reply(SweepCount(time), (uint)Math.Round(time), progress, 100u);
             });
             On("RBW_LIST?", a => ListReply(BandwidthList(RbwValues)));
+        }
+
+        /// <summary>
+        /// The self tests and their results (number, "name", "step", OK/FAILED, "comment", error count).
+        /// </summary>
+        private List<object[]> SelftestDetails()
+        {
+            List<object[]> tests = new List<object[]>();
+            tests.Add(new object[] { 1, Quote("Power supply"), Quote("Battery voltage"), "OK", Quote(""), 0 });
+            tests.Add(new object[] { 2, Quote("Synthesizer"), Quote("PLL lock"), m_SelftestFailed ? "FAILED" : "OK",
+                Quote(m_SelftestFailed ? "PLL not locked" : ""), m_SelftestFailed ? 1 : 0 });
+            tests.Add(new object[] { 3, Quote("RF input"), Quote("Calibration data"), "OK", Quote(""), 0 });
+            return tests;
         }
 
         partial void ResetMcp();

@@ -1,12 +1,15 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Windows.Forms;
 using Jalvanor.Demos.LevelMeter;
 using Jalvanor.Demos_Utils.Framework.Communication;
+using Jalvanor.Demos_Utils.Framework.Communication.Widgets;
 using Jalvanor.Demos_Utils.Framework.Shell;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Widgets;
+using Jalvanor.Stubs;
 using Xunit;
 
 namespace Jalvanor.Tests
@@ -84,6 +87,38 @@ namespace Jalvanor.Tests
                     socat.Kill();
                 }
             }
+        }
+
+        [Fact]
+        public void FailedSelftestShowsItsDetailsCancelEndsInNoDeviceAndIgnoreConnects()
+        {
+            DeviceStandIn device = new DeviceStandIn();
+            device.SelftestFailed = true;
+            device.Start(0);
+            using (ProgramSession session = new ProgramSession(() => new MainControl(), true, device))
+            {
+                Gui.Answer("Problems while device selftest diagnosis", "Yes");
+                Gui.ClickButton(SelftestDetailsWithFailedSynthesizer(), "Cancel");
+                Gui.WaitUntil(() => session.StatusText.Contains("No device found"), "no device found");
+
+                session.Click(session.ShellMenu("toolStripMenuItemConnectTCPIP"));
+                Form connect = Gui.WaitForForm("Connect TCP/IP");
+                Gui.Run(() => Gui.Find<NumericUpDown>(connect, "nudPort").Value = device.Port);
+                Gui.ClickButton(connect, "OK");
+                Gui.Answer("Problems while device selftest diagnosis", "Yes");
+                Gui.ClickButton(SelftestDetailsWithFailedSynthesizer(), "Ignore");
+
+                session.WaitConnected();
+                Gui.WaitUntil(() => device.Received.Contains("LEVEL? ALL"), "measurement");
+            }
+        }
+
+        private static Form SelftestDetailsWithFailedSynthesizer()
+        {
+            Form details = Gui.WaitForForm("Device Selftest Diagnosis");
+            ListView tests = Gui.Run(() => Gui.Find<ListView>(details, "lsvDetails"));
+            Assert.Equal("Synthesizer", Gui.Run(() => tests.Items.Cast<SelftestMsgBox.DetailsItem>().Single(i => !i.Data.State).Data.Name));
+            return details;
         }
 
         [Fact]
