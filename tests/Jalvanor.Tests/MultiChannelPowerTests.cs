@@ -1,10 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using System.Xml;
 using Jalvanor.Demos.MultiChannelPower;
 using Jalvanor.Demos_Utils.Framework.Communication;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
+using Jalvanor.Demos_Utils.Framework.ToolBox.Graph;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Widgets;
 using Jalvanor.Stubs;
@@ -85,6 +87,11 @@ namespace Jalvanor.Tests
         private static SingleBar[,] Bars(ViewGraph Graph)
         {
             return Gui.Field<SingleBar[,]>(Graph, "m_Bars");
+        }
+
+        private static string ChartNames(ViewGraph Graph)
+        {
+            return string.Join("|", Gui.Field<GraphPane2D>(Graph, "gp2dXScale").Cast<GraphicalLayer2D>().SelectMany(l => l.OfType<TextPoint>()).Select(p => p.Text));
         }
 
         private static MCPGetCommand ChartData(ProgramSession Session)
@@ -306,6 +313,42 @@ namespace Jalvanor.Tests
 
                 session.Click(MenuButton(session, "Others On/Off"));
                 WaitText(() => trace.Value02Text, "Off", "Others");
+            }
+        }
+
+        [Fact]
+        public void OthersOnShowsOthersAndTotalPerTraceInChartAndTableAndOthersOffNeither()
+        {
+            using (ProgramSession session = Start())
+            {
+                ViewGraph graph = session.Control<ViewGraph>("grvBargraph");
+                TabControl tabs = session.Control<TabControl>("tabControl");
+                DataGridView grid = Gui.Run(() => Gui.Find<DataGridView>(session.Control<ViewTable>("tbvTable"), null));
+                session.Click(MenuButton(session, "Others On/Off"));
+                Gui.WaitUntil(() => Bars(graph) != null && Bars(graph).GetLength(1) == 7 && graph.Data[0].OthersValue > AbstractCommand.MinusInfinity, "others and total bars", Timeout);
+                Gui.Run(() =>
+                {
+                    Assert.Contains("LTE 3.5 GHz|Others|Total|ACT", ChartNames(graph));
+                    Assert.Equal(graph.Data[0].OthersValue, Bars(graph)[0, 5].Value, 6);
+                    Assert.Equal(graph.Data[0].TotalValue, Bars(graph)[0, 6].Value, 6);
+                    Assert.InRange(graph.Data[0].OthersValue, -59.0, -55.0);
+                    Assert.InRange(graph.Data[0].TotalValue, -40.0, -36.0);
+                });
+
+                Gui.Run(() => tabs.SelectedTab = session.Control<TabPage>("tbpTable"));
+                Gui.WaitUntil(() => grid.Rows.Count == 7 && grid[3, 6].Value != null, "others and total rows", Timeout);
+                Gui.Run(() =>
+                {
+                    Assert.Equal("Others", grid[0, 5].Value);
+                    Assert.Equal("Total", grid[0, 6].Value);
+                    Assert.InRange(double.Parse((string)grid[3, 5].Value, System.Globalization.CultureInfo.InvariantCulture), -59.0, -55.0);
+                    Assert.InRange(double.Parse((string)grid[3, 6].Value, System.Globalization.CultureInfo.InvariantCulture), -40.0, -36.0);
+                });
+
+                session.Click(MenuButton(session, "Others On/Off"));
+                Gui.WaitUntil(() => grid.Rows.Count == 5, "service rows only", Timeout);
+                Gui.Run(() => tabs.SelectedTab = session.Control<TabPage>("tbpMain"));
+                Gui.WaitUntil(() => Bars(graph).GetLength(1) == 5 && ChartNames(graph).Contains("LTE 3.5 GHz|ACT"), "service bars only", Timeout);
             }
         }
 

@@ -233,7 +233,7 @@ namespace Jalvanor.Demos.MultiChannelPower
             }
             m_Data = Command;
 
-            if (ParametersChanged || m_Bars == null || m_Bars.GetLength(0) != Command.NoOfUsedTraces || m_Bars.GetLength(1) != Command[0].NoOfValues)
+            if (ParametersChanged || m_Bars == null || m_Bars.GetLength(0) != Command.NoOfUsedTraces || m_Bars.GetLength(1) != Channels(Command))
             {
                 m_Unit = Unit;
                 m_RL = ReferenceLevel;
@@ -244,6 +244,30 @@ namespace Jalvanor.Demos.MultiChannelPower
                 UpdateBars();
                 gp2dChart.RecalcAllLayers(true);
             }
+        }
+
+        /// <summary>
+        /// Gets the number of channels shown per trace: the services, with Others On then "Others" and "Total".
+        /// </summary>
+        public static int Channels(MCPGetCommand Command)
+        {
+            return Command[0].NoOfValues + (Command.Gaps ? 2 : 0);
+        }
+
+        /// <summary>
+        /// Gets the name of a channel: the service's, or "Others" and "Total" after the services.
+        /// </summary>
+        public static string ChannelName(MCPGetCommand.TraceItem Trace, int Channel)
+        {
+            return (Channel < Trace.NoOfValues) ? Trace[Channel].TabServiceName : ((Channel == Trace.NoOfValues) ? "Others" : "Total");
+        }
+
+        /// <summary>
+        /// Gets the value of a channel of a trace: the service's, or the others' and the total after the services.
+        /// </summary>
+        public static double ChannelValue(MCPGetCommand.TraceItem Trace, int Channel)
+        {
+            return (Channel < Trace.NoOfValues) ? Trace[Channel].MCPValue : ((Channel == Trace.NoOfValues) ? Trace.OthersValue : Trace.TotalValue);
         }
         #endregion
 
@@ -292,7 +316,7 @@ namespace Jalvanor.Demos.MultiChannelPower
             }
 
             int traces = m_Data.NoOfUsedTraces;
-            int services = m_Data[0].NoOfValues;
+            int services = Channels(m_Data);
 
             gp2dChart.XMin = gp2dXScale.XMin = 0.0;
             gp2dChart.XMax = gp2dXScale.XMax = services;
@@ -326,7 +350,7 @@ namespace Jalvanor.Demos.MultiChannelPower
                     xgl.Points[0] = new PointD(s, 0.0);
                     m_GridLayer.Add(xgl);
                 }
-                AddText(gp2dXScale, m_Data[0][s].TabServiceName, s + 0.5, 1.0, StringAlignment.Center, StringAlignment.Near, Brushes.Black);
+                AddText(gp2dXScale, ChannelName(m_Data[0], s), s + 0.5, 1.0, StringAlignment.Center, StringAlignment.Near, Brushes.Black);
             }
 
             //reference level
@@ -370,7 +394,7 @@ namespace Jalvanor.Demos.MultiChannelPower
             {
                 for (int s = 0; s < m_Bars.GetLength(1); s++)
                 {
-                    double value = m_Data[t][s].MCPValue;
+                    double value = ChannelValue(m_Data[t], s);
                     m_Bars[t, s].Visible = value > AbstractCommand.MinusInfinity;
                     m_Bars[t, s].Value = Math.Min(Math.Max(value, m_YMin), m_YMax);
                 }

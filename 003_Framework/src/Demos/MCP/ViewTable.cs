@@ -101,8 +101,9 @@ namespace Jalvanor.Demos.MultiChannelPower
                 return;
             }
             int services = Command[0].NoOfValues;
+            int channels = ViewGraph.Channels(Command);
 
-            if (ParametersChanged || dgvTable.Columns.Count != m_FirstValueColumn + Command.NoOfUsedTraces || dgvTable.Rows.Count != services)
+            if (ParametersChanged || dgvTable.Columns.Count != m_FirstValueColumn + Command.NoOfUsedTraces || dgvTable.Rows.Count != channels)
             {
                 ResetDisplayControls();
                 dgvTable.Columns.Add("Service", "Service");
@@ -117,13 +118,17 @@ namespace Jalvanor.Demos.MultiChannelPower
                     MCPGetCommand.ServiceItem service = Command[0][s];
                     dgvTable.Rows.Add(service.TabServiceName, HzText(service.TabFMin) + " - " + HzText(service.TabFMax), HzText(service.TabRBW));
                 }
+                for (int s = services; s < channels; s++)
+                {
+                    dgvTable.Rows.Add(ViewGraph.ChannelName(Command[0], s));
+                }
             }
 
             for (int t = 0; t < Command.NoOfUsedTraces; t++)
             {
-                for (int s = 0; s < services; s++)
+                for (int s = 0; s < channels; s++)
                 {
-                    double value = Command[t][s].MCPValue;
+                    double value = ViewGraph.ChannelValue(Command[t], s);
                     dgvTable[m_FirstValueColumn + t, s].Value = (value > AbstractCommand.MinusInfinity) ? value.ToString("F2", m_NFI) : "---";
                 }
             }
