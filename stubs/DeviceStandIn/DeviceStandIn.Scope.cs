@@ -1,4 +1,4 @@
-// DeviceStandIn: scope mode (SCOPE_*, Scope?, SCOPE_BINARY?): time samples of the level at fcent,
+// DeviceStandIn: scope mode (SCOPE_*, Scope?, SCOPE_BINARY?): time samples of the level at fcent (smoothed by the VBW when on),
 // I/Q as the sampled carriers in V, and the trigger state machine that arming and breaking drive.
 using System;
 using System.Collections.Generic;
@@ -197,11 +197,13 @@ namespace Jalvanor.Stubs
 
             double level = LevelAt(m_ScopeFcent, m_ScopeRbw);
             double noiseV = InUnit(NoiseFloor(m_ScopeRbw), "V");
+            // the video filter smooths the level: the jitter shrinks with the square root of VBW/RBW
+            double smoothing = m_ScopeVbwOn ? Math.Sqrt(Math.Min(1.0, m_ScopeVbw / m_ScopeRbw)) : 1.0;
             for (int k = 0; k < n; k++)
             {
                 if (m_ScopeResultType == "ACTUAL")
                 {
-                    traces[0].Value[k] = (float)InUnit(Jitter(level));
+                    traces[0].Value[k] = (float)InUnit(level + Jitter(0.0) * smoothing);
                 }
                 else if (m_ScopeResultType == "CONDENSED")
                 {

@@ -19,7 +19,7 @@ using Xunit;
 namespace Jalvanor.Tests
 {
     /// <summary>
-    /// The Scope program as Program joins it, against the in-process stand-in: one test per job of issue 5,
+    /// The Scope program as Program joins it, against the in-process stand-in: one test per job of issues 5 and 12,
     /// then the branches and error paths they rest on.
     /// </summary>
     public class ScopeTests
@@ -313,9 +313,12 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
-        public void YAxisDoubleClickScalesToTheLevels()
+        public void YAxisDoubleClickScalesToTheLevelsAndKeepsAFlatTraceDrawn()
         {
-            using (ProgramSession session = Start())
+            DeviceStandIn device = new DeviceStandIn();
+            device.Start(0);
+            device.Answer("SCOPE_CONFIG 935201000,100000,ON,10,0.1,0.001,-10");
+            using (ProgramSession session = Start(device))
             {
                 ViewGraph graph = session.Control<ViewGraph>("grvLinegraph");
                 Gui.WaitUntil(() => Traces(graph).Length == 1, "chart drawn", Long);
@@ -323,8 +326,9 @@ namespace Jalvanor.Tests
                 DoubleClickYAxis(session, out min, out max);
                 Gui.Run(() =>
                 {
-                    Assert.InRange(graph.YScaleMin, min - 1, min + 0.5);
-                    Assert.InRange(graph.YScaleMax, max - 0.5, max + 1);
+                    Assert.Single(Traces(graph));
+                    Assert.InRange(graph.YScaleMin, min * 1.05 - 0.5, min);
+                    Assert.InRange(graph.YScaleMax, max, max * 0.95 + 0.5);
                 });
             }
         }

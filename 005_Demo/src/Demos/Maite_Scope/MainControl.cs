@@ -1505,13 +1505,13 @@ namespace Jalvanor.Demos.Scope
 
                 if ((minMinY < double.MaxValue) && (maxMaxY > double.MinValue))
                 {
-                    double span = maxMaxY - minMinY;
-                    minMinY -= span * 0.05;
-                    maxMaxY += span * 0.05;
+                    minMinY *= 1.05;
+                    maxMaxY *= 0.95;
 
                     if (m_LastDataCommand.ContainsIQ)
                     {
-                        var range = Math.Max(Math.Abs(minMinY), Math.Abs(maxMaxY));
+                        // I/Q in V: the 0.95 above narrows a positive peak, widen it by 5 % as the negative one
+                        var range = Math.Max(Math.Abs(minMinY), Math.Abs(maxMaxY) / 0.95 * 1.05);
                         if (range < 1e-6)
                             range = 1e-6;
                         grvLinegraph.YScaleMaxIQ = range;
