@@ -377,6 +377,34 @@ namespace Jalvanor.Tests
                 Gui.WaitUntil(() => preampDisplay.Value01Text.ToUpperInvariant().Contains("ON"), "Preamp tab shows on", Long);
             }
         }
+
+        [Fact]
+        public void NegativeIqScaleLabelsShowTheirSign()
+        {
+            DeviceStandIn device = new DeviceStandIn();
+            device.Start(0);
+            device.Answer("SCOPE_RESULTTYPE IQ");
+            using (ProgramSession session = Start(device))
+            {
+                ViewGraph graph = session.Control<ViewGraph>("grvLinegraph");
+                Gui.WaitUntil(() => Traces(graph).Length == 2, "I/Q drawn", Long);
+                double min, max;
+                DoubleClickYAxis(session, out min, out max);
+                Gui.Run(() =>
+                {
+                    GraphPane2D scale = Gui.Field<GraphPane2D>(graph, "gp2dYScale");
+                    TextPoint[] negative = scale.CurrentLayer.Cast<GraphicalObject2D>().OfType<TextPoint>().Where(t => t.Text.StartsWith("-")).ToArray();
+                    Assert.NotEmpty(negative);
+                    using (Graphics g = scale.CreateGraphics())
+                    {
+                        foreach (TextPoint label in negative)
+                        {
+                            Assert.True(g.MeasureString(label.Text, label.Font).Width <= label.CalcPoints[0].X, label.Text + " is cut at " + label.CalcPoints[0].X);
+                        }
+                    }
+                });
+            }
+        }
         #endregion
 
         #region Rules, branches and error paths

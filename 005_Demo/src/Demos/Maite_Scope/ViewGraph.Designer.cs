@@ -62,7 +62,7 @@ namespace Jalvanor.Demos.Scope
             this.gp2dYScale.Dock = System.Windows.Forms.DockStyle.Left;
             this.gp2dYScale.MouseZoomEnabled = false;
             this.gp2dYScale.Name = "gp2dYScale";
-            this.gp2dYScale.Size = new System.Drawing.Size(50, 428);
+            this.gp2dYScale.Size = new System.Drawing.Size(70, 428);
             this.gp2dYScale.ToolTipText = "Use \'DoubleClick\' to scale the y-axis";
             this.gp2dYScale.DoubleClick += new System.EventHandler(this.gp2dYScale_DoubleClick);
             // 
@@ -92,7 +92,7 @@ namespace Jalvanor.Demos.Scope
             // 
             this.pnlSizer10.Dock = System.Windows.Forms.DockStyle.Left;
             this.pnlSizer10.Name = "pnlSizer10";
-            this.pnlSizer10.Size = new System.Drawing.Size(90, 20);
+            this.pnlSizer10.Size = new System.Drawing.Size(110, 20);
             // 
             // lblXAxis
             // 
