@@ -405,6 +405,22 @@ namespace Jalvanor.Tests
                 });
             }
         }
+
+        [Fact]
+        public void IdaCondensedTracesGetTheMaxAvgMinPens()
+        {
+            DeviceStandIn device = new DeviceStandIn("Jalvanor IDA-3106");
+            device.Start(0);
+            device.Answer("SCOPE_RESULTTYPE CONDENSED");
+            using (ProgramSession session = Start(device))
+            {
+                ViewGraph graph = session.Control<ViewGraph>("grvLinegraph");
+                Gui.WaitUntil(() => Traces(graph).Length == 3, "condensed traces drawn", Long);
+                Dictionary<string, Pen> pens = Gui.Run(() => Gui.Field<Dictionary<string, Pen>>(graph, "m_TracePens"));
+                Assert.Equal(new string[] { "+Pk", "RMS", "-Pk" }, Traces(graph).Select(t => t.Name));
+                Assert.Equal(new Pen[] { pens["MAX"], pens["AVG"], pens["MIN"] }, Traces(graph).Select(t => t.Pen));
+            }
+        }
         #endregion
 
         #region Rules, branches and error paths

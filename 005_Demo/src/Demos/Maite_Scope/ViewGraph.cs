@@ -72,6 +72,10 @@ namespace Jalvanor.Demos.Scope
             m_TracePens["MAX"] = new Pen(Color.FromArgb(128, 0, 0), 1.0f);
             m_TracePens["AVG"] = new Pen(Color.FromArgb(0, 128, 0), 1.0f);
             m_TracePens["MIN"] = new Pen(Color.FromArgb(0, 0, 128), 1.0f);
+            // IDA devices name the condensed traces +Pk, RMS and -Pk
+            m_TracePens["+Pk"] = m_TracePens["MAX"];
+            m_TracePens["RMS"] = m_TracePens["AVG"];
+            m_TracePens["-Pk"] = m_TracePens["MIN"];
             m_TracePens["I"] = new Pen(Color.Red, 1.0f);
             m_TracePens["Q"] = new Pen(Color.Blue, 1.0f);
 
