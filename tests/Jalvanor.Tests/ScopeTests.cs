@@ -19,7 +19,7 @@ using Xunit;
 namespace Jalvanor.Tests
 {
     /// <summary>
-    /// The Scope program as Program joins it, against the in-process stand-in: one test per job of issue 5,
+    /// The Scope program as Program joins it, against the in-process stand-in: one test per job of issues 5 and 12,
     /// then the branches and error paths they rest on.
     /// </summary>
     public class ScopeTests
@@ -313,9 +313,12 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
-        public void YAxisDoubleClickScalesToTheLevels()
+        public void YAxisDoubleClickScalesToTheLevelsAndKeepsAFlatTraceDrawn()
         {
-            using (ProgramSession session = Start())
+            DeviceStandIn device = new DeviceStandIn();
+            device.Start(0);
+            device.Answer("SCOPE_CONFIG 935201000,100000,ON,10,0.1,0.001,-10");
+            using (ProgramSession session = Start(device))
             {
                 ViewGraph graph = session.Control<ViewGraph>("grvLinegraph");
                 Gui.WaitUntil(() => Traces(graph).Length == 1, "chart drawn", Long);
@@ -323,8 +326,9 @@ namespace Jalvanor.Tests
                 DoubleClickYAxis(session, out min, out max);
                 Gui.Run(() =>
                 {
-                    Assert.InRange(graph.YScaleMin, min - 1, min + 0.5);
-                    Assert.InRange(graph.YScaleMax, max - 0.5, max + 1);
+                    Assert.Single(Traces(graph));
+                    Assert.InRange(graph.YScaleMin, min * 1.05 - 0.5, min);
+                    Assert.InRange(graph.YScaleMax, max, max * 0.95 + 0.5);
                 });
             }
         }
@@ -371,6 +375,50 @@ namespace Jalvanor.Tests
                 Gui.WaitUntil(() => session.Device.Preamp == "ON", "preamp on", Long);
                 Display preampDisplay = Gui.Run(() => Gui.Find<Display>(tabs.TabPages.Cast<TabPage>().First(p => p.Text == "Preamp"), null));
                 Gui.WaitUntil(() => preampDisplay.Value01Text.ToUpperInvariant().Contains("ON"), "Preamp tab shows on", Long);
+            }
+        }
+
+        [Fact]
+        public void NegativeIqScaleLabelsShowTheirSign()
+        {
+            DeviceStandIn device = new DeviceStandIn();
+            device.Start(0);
+            device.Answer("SCOPE_RESULTTYPE IQ");
+            using (ProgramSession session = Start(device))
+            {
+                ViewGraph graph = session.Control<ViewGraph>("grvLinegraph");
+                Gui.WaitUntil(() => Traces(graph).Length == 2, "I/Q drawn", Long);
+                double min, max;
+                DoubleClickYAxis(session, out min, out max);
+                Gui.Run(() =>
+                {
+                    GraphPane2D scale = Gui.Field<GraphPane2D>(graph, "gp2dYScale");
+                    TextPoint[] negative = scale.CurrentLayer.Cast<GraphicalObject2D>().OfType<TextPoint>().Where(t => t.Text.StartsWith("-")).ToArray();
+                    Assert.NotEmpty(negative);
+                    using (Graphics g = scale.CreateGraphics())
+                    {
+                        foreach (TextPoint label in negative)
+                        {
+                            Assert.True(g.MeasureString(label.Text, label.Font).Width <= label.CalcPoints[0].X, label.Text + " is cut at " + label.CalcPoints[0].X);
+                        }
+                    }
+                });
+            }
+        }
+
+        [Fact]
+        public void IdaCondensedTracesGetTheMaxAvgMinPens()
+        {
+            DeviceStandIn device = new DeviceStandIn("Jalvanor IDA-3106");
+            device.Start(0);
+            device.Answer("SCOPE_RESULTTYPE CONDENSED");
+            using (ProgramSession session = Start(device))
+            {
+                ViewGraph graph = session.Control<ViewGraph>("grvLinegraph");
+                Gui.WaitUntil(() => Traces(graph).Length == 3, "condensed traces drawn", Long);
+                Dictionary<string, Pen> pens = Gui.Run(() => Gui.Field<Dictionary<string, Pen>>(graph, "m_TracePens"));
+                Assert.Equal(new string[] { "+Pk", "RMS", "-Pk" }, Traces(graph).Select(t => t.Name));
+                Assert.Equal(new Pen[] { pens["MAX"], pens["AVG"], pens["MIN"] }, Traces(graph).Select(t => t.Pen));
             }
         }
         #endregion
