@@ -390,6 +390,42 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
+        public void ChosenTraceIsRequestedDrawnAndBackAfterARestart()
+        {
+            using (ProgramSession session = Start())
+            {
+                Choose(session, "tscbTrace", "AVG");
+                WaitReceived(session, "SPECTRUM_BINARY? AVG");
+                DataGridView legend = Gui.Field<DataGridView>(MainView(session), "dgvLegend");
+                Gui.WaitUntil(() => MainView(session).LastDataCommand[0].Name == "AVG" && (string)legend[0, 0].Value == "AVG", "AVG trace drawn", Timeout);
+                Assert.Equal("AVG", Shown(session, "dspProperties02", 1));
+            }
+            using (ProgramSession session = Start(null, true))
+            {
+                Assert.DoesNotContain("SPECTRUM_BINARY? ACT", session.Device.Received);
+                Gui.Run(() => Assert.Equal("AVG", session.Control<ToolStripComboBox>("tscbTrace").SelectedItem.ToString()));
+            }
+        }
+
+        [Fact]
+        public void AllDrawsTheSixTracesWithTheirLegend()
+        {
+            using (ProgramSession session = Start())
+            {
+                Choose(session, "tscbTrace", "ALL");
+                WaitReceived(session, "SPECTRUM_BINARY? ALL");
+                ViewGraph view = MainView(session);
+                DataGridView legend = Gui.Field<DataGridView>(view, "dgvLegend");
+                Gui.WaitUntil(() => legend.Rows.Count == 6, "six traces in the legend", Timeout);
+                Gui.Run(() =>
+                {
+                    Assert.Equal(new object[] { "ACT", "MAX", "MAX_AVG", "AVG", "MIN_AVG", "MIN" }, legend.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value).ToArray());
+                    Assert.Equal(6, Gui.Field<GraphicalLayer2D>(view, "m_DataLayer").Count);
+                });
+            }
+        }
+
+        [Fact]
         public void SavedUserConfigurationIsSentToTheDeviceWhenLoaded()
         {
             string file = Path.Combine(Path.GetTempPath(), "smv_user_" + Guid.NewGuid().ToString("N") + ".xml");

@@ -47,6 +47,9 @@ namespace Jalvanor.Demos.SpectrumMultiView
             this.tsddbReferenceLevel = new System.Windows.Forms.ToolStripDropDownButton();
             this.tscbReferenceLevel = new System.Windows.Forms.ToolStripComboBox();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
+            this.tsddbTrace = new System.Windows.Forms.ToolStripDropDownButton();
+            this.tscbTrace = new System.Windows.Forms.ToolStripComboBox();
+            this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
             this.tsddbAvgMethod = new System.Windows.Forms.ToolStripDropDownButton();
             this.tscbAvgMethod = new System.Windows.Forms.ToolStripComboBox();
             this.tsddbAvg = new System.Windows.Forms.ToolStripDropDownButton();
@@ -243,6 +246,8 @@ namespace Jalvanor.Demos.SpectrumMultiView
             this.toolStripSeparator2,
             this.tsddbReferenceLevel,
             this.toolStripSeparator3,
+            this.tsddbTrace,
+            this.toolStripSeparator7,
             this.tsddbAvgMethod,
             this.tsddbAvg,
             this.toolStripSeparator4,
@@ -331,6 +336,28 @@ namespace Jalvanor.Demos.SpectrumMultiView
             // 
             this.toolStripSeparator3.Name = "toolStripSeparator3";
             this.toolStripSeparator3.Size = new System.Drawing.Size(6, 30);
+            // 
+            // tsddbTrace
+            // 
+            this.tsddbTrace.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Text;
+            this.tsddbTrace.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.tscbTrace});
+            this.tsddbTrace.Name = "tsddbTrace";
+            this.tsddbTrace.Size = new System.Drawing.Size(48, 27);
+            this.tsddbTrace.Text = "Trace";
+            this.tsddbTrace.DropDownOpened += new System.EventHandler(this.tsddbTrace_DropDownOpened);
+            // 
+            // tscbTrace
+            // 
+            this.tscbTrace.Name = "tscbTrace";
+            this.tscbTrace.Size = new System.Drawing.Size(121, 23);
+            this.tscbTrace.SelectedIndexChanged += new System.EventHandler(this.tscbTrace_SelectedIndexChanged);
+            this.tscbTrace.DropDownClosed += new System.EventHandler(this.tscbTrace_DropDownClosed);
+            // 
+            // toolStripSeparator7
+            // 
+            this.toolStripSeparator7.Name = "toolStripSeparator7";
+            this.toolStripSeparator7.Size = new System.Drawing.Size(6, 30);
             // 
             // tsddbAvgMethod
             // 
@@ -509,6 +536,9 @@ namespace Jalvanor.Demos.SpectrumMultiView
         private System.Windows.Forms.ToolStripDropDownButton tsddbReferenceLevel;
         private System.Windows.Forms.ToolStripComboBox tscbReferenceLevel;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
+        private System.Windows.Forms.ToolStripDropDownButton tsddbTrace;
+        private System.Windows.Forms.ToolStripComboBox tscbTrace;
+        private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
         private System.Windows.Forms.ToolStripDropDownButton tsddbAvgMethod;
         private System.Windows.Forms.ToolStripComboBox tscbAvgMethod;
         private System.Windows.Forms.ToolStripDropDownButton tsddbAvg;

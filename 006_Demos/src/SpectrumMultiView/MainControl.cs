@@ -73,6 +73,10 @@ namespace Jalvanor.Demos.SpectrumMultiView
             tmrPollingTimer.Interval = m_PollingDefaultMinDelayTime;
             tmrPollingTimer.Tick += new EventHandler(tmrPollingTimer_Tick);
 
+            foreach (SpectrumTraceType t in Enum.GetValues(typeof(SpectrumTraceType)))
+            {
+                tscbTrace.Items.Add(new ResultTypeItem(t.ToString(), t.ToString()));
+            }
             vgMain.NFI = NFI;
             ResetDisplayControls();
         }
@@ -144,6 +148,7 @@ namespace Jalvanor.Demos.SpectrumMultiView
                 m_ApplConfigurationData.YScaleMin = vgMain.YScaleMin;
                 m_ApplConfigurationData.YScaleMax = vgMain.YScaleMax;
                 m_ApplConfigurationData.m_SplitterDistanceRel = SplitterDistanceRel;
+                m_ApplConfigurationData.Trace = m_SpectrumMultiViewFeature.ConfigData.Trace;
                 return m_ApplConfigurationData;
             }
             set
@@ -158,6 +163,7 @@ namespace Jalvanor.Demos.SpectrumMultiView
                     m_ApplConfigurationData = new ApplConfiguration();
                     m_ApplConfigurationData.Initialize();
                 }
+                m_SpectrumMultiViewFeature.ConfigData.Trace = m_ApplConfigurationData.Trace;
                 UpdateApplConfiguration();
             }
         }
@@ -547,6 +553,13 @@ namespace Jalvanor.Demos.SpectrumMultiView
                     dspProperties01.Value02Text = strDouble;
                 }
                 dspProperties02.Value01Text = config.Trace;
+                foreach (ResultTypeItem itm in tscbTrace.Items)
+                {
+                    if (itm.Value == config.Trace)
+                    {
+                        tscbTrace.SelectedItem = itm;
+                    }
+                }
 
                 dspProperties02.Value02Text = config.Rbw.DisplayString;
                 tscbRBW.Items.Clear();
@@ -942,6 +955,33 @@ namespace Jalvanor.Demos.SpectrumMultiView
             if (rl != null)
             {
                 m_SpectrumMultiViewFeature.SetRl(rl);
+            }
+        }
+
+        private void tsddbTrace_DropDownOpened(object sender, System.EventArgs e)
+        {
+            if (m_ControlEventsSuspended) return;
+
+            tscbTrace.DroppedDown = true;
+        }
+
+        private void tscbTrace_DropDownClosed(object sender, System.EventArgs e)
+        {
+            if (m_ControlEventsSuspended) return;
+
+            tsddbTrace.HideDropDown();
+        }
+
+        private void tscbTrace_SelectedIndexChanged(object sender, System.EventArgs e)
+        {
+            if (m_ControlEventsSuspended) return;
+
+            ResultTypeItem item = tscbTrace.SelectedItem as ResultTypeItem;
+            if (item != null)
+            {
+                m_SpectrumMultiViewFeature.ConfigData.Trace = item.Value;
+                dspProperties02.Value01Text = item.Value;
+                OnParameterChanged();
             }
         }
 

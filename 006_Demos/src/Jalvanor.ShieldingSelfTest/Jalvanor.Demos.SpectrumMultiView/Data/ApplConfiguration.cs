@@ -36,6 +36,8 @@ namespace Jalvanor.Demos.SpectrumMultiView
         private int m_ViewArrRowCnt = 2;
         private int m_ThumbnailMinHeight = 150;
 
+        private string m_Trace = "ACT";
+
         // internal value
         public double m_SplitterDistanceRel = 0.675;
 
@@ -182,6 +184,16 @@ namespace Jalvanor.Demos.SpectrumMultiView
             {
                 m_YScaleMax = value;
             }
+        }
+
+        /// <summary>
+        /// The spectrum trace that is requested and drawn (a SpectrumTraceType name).
+        /// </summary>
+        [XmlElement("Trace")]
+        public string Trace
+        {
+            get { return m_Trace; }
+            set { m_Trace = value; }
         }
 
         [XmlElement("PollingDefaultMinDelayTime")]
