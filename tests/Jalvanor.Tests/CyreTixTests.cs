@@ -299,6 +299,40 @@ namespace Jalvanor.Tests
         }
 
         [Fact]
+        public void SortedGridSelectsEachRowAndCopiesItsIp()
+        {
+            using (DeviceStandIn device = StandIn())
+            {
+                frmMain form = StartLocal();
+                try
+                {
+                    Search(form);
+                    // two more devices answering
+                    Gui.Run(() =>
+                    {
+                        SortableSearchableList<DeviceData> list = Gui.Field<SortableSearchableList<DeviceData>>(form, "m_DeviceDataList");
+                        list.Add(new DeviceData("\"SRA-3006\",\"3006/01\",\"A-0007\",\"V2.0.0\",\"00:1A:2B:3C:00:07\",\"ALPHA-0007\",127.0.0.2,55555,0;"));
+                        list.Add(new DeviceData("\"SRA-3006\",\"3006/01\",\"A-0013\",\"V2.0.0\",\"00:1A:2B:3C:00:13\",\"BRAVO-0013\",127.0.0.3,55555,0;"));
+                    });
+                    ClickHeader(form, "HostName");
+
+                    DataGridView grid = Item<DataGridView>(form, "dgvTableView");
+                    string[] sortedIps = { "127.0.0.2", "127.0.0.3", "127.0.0.1" };
+                    // each row as a click selects it, from the last one up
+                    foreach (int row in new int[] { 2, 1, 0 })
+                    {
+                        Gui.Run(() => grid.CurrentCell = grid[0, row]);
+                        Assert.Equal(sortedIps[row], Copied(form, "tsmiCopyIP2"));
+                    }
+                }
+                finally
+                {
+                    Close(form);
+                }
+            }
+        }
+
+        [Fact]
         public void OpenInBrowserHandsTheDevicesHttpAddressToTheSystem()
         {
             // the system's handler (xdg-open) is replaced by a script that notes what it is handed

@@ -11,6 +11,7 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
         private ListSortDirection m_SortDirectionValue;
         private PropertyDescriptor m_SortPropertyValue;
         private ArrayList m_UnsortedItems;
+        private int m_NewItemIndex = -1;
 
         public SortableSearchableList()
         {
@@ -48,11 +49,19 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
             }
         }
 
+        protected override object AddNewCore()
+        {
+            object newItem = base.AddNewCore();
+            this.m_NewItemIndex = this.IndexOf((T)newItem);
+            return newItem;
+        }
+
         public override void EndNew(int itemIndex)
         {
-            if ((this.m_SortPropertyValue != null) && (itemIndex > 0))
+            if (itemIndex == this.m_NewItemIndex)
             {
-                if (itemIndex == (this.Count - 1))
+                this.m_NewItemIndex = -1;
+                if ((this.m_SortPropertyValue != null) && (itemIndex > 0))
                 {
                     this.ApplySortCore(this.m_SortPropertyValue, this.m_SortDirectionValue);
                 }
