@@ -104,6 +104,8 @@ namespace Jalvanor.Demos_Utils.Framework.Shell.Dialogs
 			
 			if ( tempNumberOfLines < 1 )
 				tempNumberOfLines = 1;
+			if ( tempNumberOfLines > nudNumberOfLines.Maximum )
+				tempNumberOfLines = nudNumberOfLines.Maximum;
 			
 			nudNumberOfLines.Value = tempNumberOfLines;
 		}
