@@ -4,7 +4,7 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
 
     public class SizeD
     {
-        public static readonly SizeD Empty;
+        public static readonly SizeD Empty = new SizeD(0, 0);
         
         private double m_Width;
         private double m_Height;
