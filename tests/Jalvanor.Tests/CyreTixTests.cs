@@ -290,6 +290,21 @@ namespace Jalvanor.Tests
                     ClickHeader(form, "HostName");
                     Assert.Equal("SRA3006-A0042", Cell(form, 0, "HostName"));
                     Assert.Equal("ALPHA-0007", Cell(form, 1, "HostName"));
+
+                    // three more devices, two of them with a firmware already listed
+                    Gui.Run(() =>
+                    {
+                        SortableSearchableList<DeviceData> list = Gui.Field<SortableSearchableList<DeviceData>>(form, "m_DeviceDataList");
+                        list.Add(new DeviceData("\"SRA-3006\",\"3006/01\",\"A-0013\",\"V2.2.0\",\"00:1A:2B:3C:00:13\",\"BRAVO-0013\",127.0.0.3,55555,0;"));
+                        list.Add(new DeviceData("\"SRA-3006\",\"3006/01\",\"A-0021\",\"V2.0.0\",\"00:1A:2B:3C:00:21\",\"CHARLIE-0021\",127.0.0.4,55555,0;"));
+                        list.Add(new DeviceData("\"SRA-3006\",\"3006/01\",\"A-0034\",\"V2.1.0\",\"00:1A:2B:3C:00:34\",\"DELTA-0034\",127.0.0.5,55555,0;"));
+                    });
+                    ClickHeader(form, "Firmware");
+                    string[] firmware = { "V2.0.0", "V2.0.0", "V2.1.0", "V2.1.0", "V2.2.0" };
+                    for (int row = 0; row < firmware.Length; row++)
+                    {
+                        Assert.Equal(firmware[row], Cell(form, row, "Firmware"));
+                    }
                 }
                 finally
                 {

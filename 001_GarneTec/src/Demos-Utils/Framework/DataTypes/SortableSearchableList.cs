@@ -105,7 +105,7 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
                 }
                 for (int i = 0; i < this.Count; i++)
                 {
-                    int newIndex = this.Find(prop.Name, this.m_SortedList[i]);
+                    int newIndex = this.FindFrom(prop, this.m_SortedList[i], i);
                     if (newIndex != i)
                     {
                         T temp = this[i];
@@ -157,10 +157,22 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
                 for (int i = 0; i < this.Count; i++)
                 {
                     T itemValue = this.Items[i];
-                    if (propInfo.GetValue(itemValue, null).Equals(key))
+                    if (object.Equals(propInfo.GetValue(itemValue, null), key))
                     {
                         return i;
                     }
+                }
+            }
+            return -1;
+        }
+
+        private int FindFrom(PropertyDescriptor prop, object key, int start)
+        {
+            for (int j = start; j < this.Count; j++)
+            {
+                if (object.Equals(prop.GetValue(this.Items[j]), key))
+                {
+                    return j;
                 }
             }
             return -1;
