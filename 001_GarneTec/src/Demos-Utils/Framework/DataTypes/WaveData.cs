@@ -75,7 +75,8 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
                 {
                     using (BinaryWriter w = new BinaryWriter(fs)) // create a binary writer.
                     {
-                        Data.ChunkDataSize = Convert.ToUInt32(Data.floatArray.Length * 2);
+                        int bytesPerSample = Format.BitsPerSample / 8;
+                        Data.ChunkDataSize = Convert.ToUInt32(Data.floatArray.Length * bytesPerSample);
                         // Update the header info structure.
                         Header.ChunkDataSize = 12 + Format.ChunkDataSize + 8 + Data.ChunkDataSize;
 
@@ -96,13 +97,21 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
                         w.Write(Data.ChunkDataSize);
                         foreach (float f in Data.floatArray)
                         {
-                            short s = (short)f;
-                            w.Write(s);
+                            if (Format.FormatTag == 3 && bytesPerSample == 4)
+                                w.Write(f);
+                            else if (Format.FormatTag == 3 && bytesPerSample == 8)
+                                w.Write((double)f);
+                            else
+                            {
+                                int s = (int)f;
+                                for (int b = 0; b < bytesPerSample; b++)
+                                    w.Write((byte)(s >> (8 * b)));
+                            }
                         }
                     }
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
 
         }
 
