@@ -1447,8 +1447,8 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
 
                         if (RPCobj.PixelCompressed == PixelCompressionMode.MinMax)
                         {
-                            dMinValue = 1.0E9;
-                            dMaxValue = -999.0;
+                            dMinValue = double.MaxValue;
+                            dMaxValue = double.MinValue;
                             for (int j = l; j <= u; j++)
                             {
                                 dCurValue = RPCobj.DataReference.GetData(j);
@@ -1481,7 +1481,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
                         }
                         else if (RPCobj.PixelCompressed == PixelCompressionMode.Max)
                         {
-                            dMaxValue = -999.0;
+                            dMaxValue = double.MinValue;
                             for (int j = l; j <= u; j++)
                             {
                                 dCurValue = RPCobj.DataReference.GetData(j);
@@ -1496,7 +1496,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
                         }
                         else if (RPCobj.PixelCompressed == PixelCompressionMode.Min)
                         {
-                            dMinValue = 1.0E9;
+                            dMinValue = double.MaxValue;
                             for (int j = l; j <= u; j++)
                             {
                                 dCurValue = RPCobj.DataReference.GetData(j);
@@ -1710,6 +1710,10 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
 
             // calculating tick mark position in data range
             double dDeltaAxis = (AxisMax - AxisMin) / 5.0;  // low division to get a right tick distance
+            if (!(dDeltaAxis > 0.0))
+            {
+                return ValuesList.ToArray();
+            }
             double dDecade = Math.Log10(dDeltaAxis);
             dDecade = Math.Floor(dDecade);
             dDecade = Math.Pow(10.0, dDecade);
@@ -1719,7 +1723,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
                 dstep += dstep;
             }
 
-            double dFirstVal = dDecade;
+            double dFirstVal = dDecade + Math.Floor((AxisMin - dDecade) / dstep) * dstep;
             while (dFirstVal <= AxisMax)
             {
                 if (dFirstVal >= AxisMin)
@@ -1776,6 +1780,10 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
         public static double[] CalcMajorTickMarksLog(double AxisMin, double AxisMax)
         {
             List<double> ValuesList = new List<double>();
+            if (!(AxisMin > 0.0))
+            {
+                return ValuesList.ToArray();
+            }
 
             // calculating relevant tick marks
             double dDecade = Math.Log10(AxisMin);
@@ -1894,6 +1902,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
         // set up function pointer
         private void RefreshAxisModes()
         {
+            m_CalcGraphicalYFromValue = (m_YAxisMode == AxisMode.Logarithmic) ? new CalcGraphicalYFromValueDelegate(this.CalcGraphicalYFromValueLog) : new CalcGraphicalYFromValueDelegate(this.CalcGraphicalYFromValueLin);
             if ((m_XAxisMode == AxisMode.Linear) && (m_YAxisMode == AxisMode.Linear))
             {
                 CalcGraphicalPointFromValue = m_CalcGraphicalPointLinXLinY;
@@ -1945,6 +1954,12 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph
         {
             m_tmrInvalidate.Enabled = false;
             this.RecalcAllLayers(false);
+
+            if (m_Bitmap != null)
+            {
+                m_Bitmap.Dispose();
+            }
+            m_Bitmap = null;
 
             this.ClearBGBrush();
 
