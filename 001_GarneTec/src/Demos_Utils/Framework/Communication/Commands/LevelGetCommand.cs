@@ -93,6 +93,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             m_AVGProgress = int.Parse(Parameters[(int)ReturnValues.AVGProgress]);
             m_NoSAVG = int.Parse(Parameters[(int)ReturnValues.NoSAVG]);
 
+            m_ResultTypes.Clear();
             int i = (int)ReturnValues.NoOfTracesReturned + 1;
             while (i < Parameters.Count - 1)
             {
