@@ -50,10 +50,8 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 
                 if (BinaryOutput.Length != 0)
                 {
-                    using (MemoryStream BinaryMemory = new MemoryStream(BinaryOutput))
-                    {
-                        m_Screenshot = Image.FromStream(BinaryMemory);
-                    }
+                    MemoryStream BinaryMemory = new MemoryStream(BinaryOutput);
+                    m_Screenshot = Image.FromStream(BinaryMemory);
                 }
                 else
                 {
