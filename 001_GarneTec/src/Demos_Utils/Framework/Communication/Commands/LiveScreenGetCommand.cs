@@ -50,7 +50,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
 
                 if (oStream.Length == NumberOfBytes)
-                    m_Screenshot = Image.FromStream(oStream);
+                {
+                    oStream.Position = 0;
+                    using (Image oImage = Image.FromStream(oStream))
+                        m_Screenshot = new Bitmap(oImage);
+                }
                 else
                     m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);    
             }
