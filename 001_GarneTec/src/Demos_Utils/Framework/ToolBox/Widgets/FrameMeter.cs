@@ -285,7 +285,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             this.sclFrameScale.GradientMode = System.Drawing.Drawing2D.LinearGradientMode.ForwardDiagonal;
             this.sclFrameScale.Location = new System.Drawing.Point(0, 31);
             this.sclFrameScale.Margin = new System.Windows.Forms.Padding(4);
-            this.sclFrameScale.Maximum = 22D;
+            this.sclFrameScale.Maximum = this.m_Maximum;
             this.sclFrameScale.Name = "sclFrameScale";
             this.sclFrameScale.Size = new System.Drawing.Size(200, 24);
             this.sclFrameScale.TabIndex = 44;
