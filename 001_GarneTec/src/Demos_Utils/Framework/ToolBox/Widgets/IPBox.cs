@@ -102,6 +102,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             set
             {
                 m_EventsSuspended = true;
+                this.m_IsEmpty = false;
                 this.m_Value = value;
                 this.SetTextFromIP(value);
                 m_EventsSuspended = false;
