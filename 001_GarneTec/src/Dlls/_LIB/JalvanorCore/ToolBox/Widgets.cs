@@ -168,7 +168,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             if (!thisWorker.CancellationPending)
             { 
                 // Also write CSV-file
-                string fileName = DataToExport.FileName.Replace(bf.FileExtension, "csv");     
+                string fileName = Path.ChangeExtension(DataToExport.FileName, "csv");     
                 ICSVAdapter[] values = DataToExport.CSVParameter;
 
                 if ((values != null) && (values.Length != 0))
