@@ -113,7 +113,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                     if (base.DetectorsToRequest != null && maxDetectorEntries > 0)
                     {
                         sb.Append(",");
-                        sb.Append(base.DetectorsToRequest.Count);
+                        sb.Append(maxDetectorEntries);
                         sb.Append(",");
                         sb.Append(base.DetectorsToRequest[0]);
                         for (int i = 1; i < maxDetectorEntries; i++)
@@ -334,7 +334,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                     if (base.DetectorsToRequest != null && maxDetectorEntries > 0)
                     {
                         sb.Append(",");
-                        sb.Append(base.DetectorsToRequest.Count);
+                        sb.Append(maxDetectorEntries);
                         sb.Append(",");
                         sb.Append(base.DetectorsToRequest[0]);
                         for (int i = 1; i < maxDetectorEntries; i++)
