@@ -362,6 +362,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
         public ErrorCode OpenSerial(string PortName)
         {
+            if (m_Protocol != null)
+            {
+                return ErrorCode.ErrorAlreadyConnected;
+            }
+
             m_ConnectionEstablished = false;
             m_ConnectionType = ConnectionTypes.None;
             ChangeConnetionState(ConnectionStates.Connecting, ErrorCode.NoError);
@@ -411,6 +416,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
         #region tcpip connection
         public ErrorCode OpenTCPIP(System.Net.IPAddress Address, int Port)
         {
+            if (m_Protocol != null)
+            {
+                return ErrorCode.ErrorAlreadyConnected;
+            }
+
             m_ConnectionEstablished = false;
             m_ConnectionType = ConnectionTypes.None;
 
@@ -475,6 +485,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
             
             while (m_bgwSendAndReceiveACommand.IsBusy)
             {
+                Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
             
@@ -610,6 +621,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
             while (this.m_bgwSendAndReceiveACommand.IsBusy)
             {
+                Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
 
@@ -991,6 +1003,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
 
             while (this.m_bgwSendAndReceiveACommand.IsBusy)
             {
+                Application.DoEvents();
                 System.Threading.Thread.Sleep(10);
             }
             
