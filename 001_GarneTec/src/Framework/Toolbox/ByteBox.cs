@@ -207,6 +207,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             {
                 try
                 {
+                    ParseTextToValue( Text );
                     byte NewValue = Convert.ToByte( m_Value - m_Increment );
                     if ( NewValue >= m_Minimum ) { Value = NewValue; }
                 }
@@ -222,6 +223,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             {
                 try
                 {
+                    ParseTextToValue( Text );
                     byte NewValue = Convert.ToByte( m_Value + m_Increment );
                     if ( NewValue <= m_Maximum ) { Value = NewValue; }
                 }
@@ -369,7 +371,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
                 return;
             }
 
-            Clipboard.SetText( Text );
+            if ( !String.IsNullOrEmpty( Text ) ) Clipboard.SetText( Text );
         }
 
         private void tsmiPaste_Click( object sender, EventArgs e )
@@ -511,7 +513,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
                 byte newValue = 0;
                 if ( byte.TryParse( Text, out newValue ) )
                 {
-                    if ( newValue <= m_Maximum && newValue >= Minimum ) ret = true;
+                    if ( newValue <= m_Maximum ) ret = true;
                 }
             }
             return ret;
