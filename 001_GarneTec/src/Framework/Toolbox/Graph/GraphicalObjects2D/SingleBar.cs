@@ -28,6 +28,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
                 m_X = ObjectToCopy.X;
                 m_Value = ObjectToCopy.Value;
                 m_YOffset = ObjectToCopy.YOffset;
+                m_YBottom = ObjectToCopy.YBottom;
                 m_Width = ObjectToCopy.Width;
 
                 m_aPoints = new PointD[ObjectToCopy.Points.Length];
