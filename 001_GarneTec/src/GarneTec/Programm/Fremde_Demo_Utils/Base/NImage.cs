@@ -37,7 +37,10 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
             try
             {
                 fs = new System.IO.FileStream(Filename, FileMode.Open, FileAccess.Read);
-                img = Image.FromStream(fs);
+                MemoryStream ms = new MemoryStream();
+                fs.CopyTo(ms);
+                ms.Position = 0;
+                img = Image.FromStream(ms);
             }
             catch
             {
@@ -65,7 +68,10 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
             try
             {
                 fs = new System.IO.FileStream(Filename, FileMode.Open, FileAccess.Read);
-                img = Image.FromStream(fs) as Bitmap;
+                MemoryStream ms = new MemoryStream();
+                fs.CopyTo(ms);
+                ms.Position = 0;
+                img = Image.FromStream(ms) as Bitmap;
             }
             catch
             {
