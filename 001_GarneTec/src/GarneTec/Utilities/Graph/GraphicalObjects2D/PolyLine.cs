@@ -186,7 +186,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 						//  1. X values of RealPoint and the lne are the same.
 						//  2. Y value of RealPoint lies between start and end point of teh section.
 
-						lngResult |= (RealPoint.X == sngCurrPoint.X) && (RealPoint.Y >= lngStartY) && (RealPoint.Y <= lngEndY);
+						lngResult |= (RealPoint.X >= sngCurrPoint.X - XTolerance) && (RealPoint.X <= sngCurrPoint.X + XTolerance) && (RealPoint.Y >= lngStartY) && (RealPoint.Y <= lngEndY);
 					} else {
 						//Create Y = b + m * X equation.
 
@@ -199,7 +199,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 							//  1. Y values of RealPoint and the lne are the same.
 							//  2. X value of RealPoint lies between start and end point of teh section.
 
-							lngResult |= (RealPoint.Y == sngCurrPoint.Y) && (RealPoint.X >= lngStartX) && (RealPoint.X <= lngEndX);
+							lngResult |= (RealPoint.Y >= sngCurrPoint.Y - YTolerance) && (RealPoint.Y <= sngCurrPoint.Y + YTolerance) && (RealPoint.X >= lngStartX) && (RealPoint.X <= lngEndX);
 						} else {
 							double M = lngDeltaY / lngDeltaX;
 							double B = sngCurrPoint.Y - (M * sngCurrPoint.X);
@@ -269,7 +269,11 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 
 					aValues.Add(new PointF((m_aCalcPoints[lngIndex].X + ClientRect.X), (m_aCalcPoints[lngIndex].Y + ClientRect.Y)));
 				} else if ((m_aCalcPoints[lngIndex].X) > (ClientRect.X + ClientRect.Width)) {
-					//The PointF is behind of ClientRect.X, and until now there was at least one visible point.
+					//The PointF is behind of ClientRect.X.
+					//If until now there was no visible point, add the last PointF which wasn't visible.
+					if (NewStartValue && lngIndex > 0) {
+						aValues.Add(new PointF((m_aCalcPoints[lngIndex - 1].X + ClientRect.X), (m_aCalcPoints[lngIndex - 1].Y + ClientRect.Y)));
+					}
 					//Add This PointF and...
 					aValues.Add(new PointF((m_aCalcPoints[lngIndex].X + ClientRect.X), (m_aCalcPoints[lngIndex].Y + ClientRect.Y)));
 					//...leave loop.
