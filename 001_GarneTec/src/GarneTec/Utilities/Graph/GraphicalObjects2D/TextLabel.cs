@@ -383,20 +383,22 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 			//Set graphics transformation.
 			switch (m_DrawMode) {
 				case TextDrawingMode.HorizontalFlipped:
-					g.TranslateTransform(lngWidth, lngHeight);
+					g.TranslateTransform(objRect.X + lngWidth, objRect.Y + lngHeight);
 					g.RotateTransform(180);
+					//Change rectangle for correct drawing.
+					objFlippendRect = new RectangleF(0, 0, objRect.Width, objRect.Height);
 					break;
 				case TextDrawingMode.Vertical:
-					g.TranslateTransform(lngWidth, 0);
+					g.TranslateTransform(objRect.X + lngWidth, objRect.Y);
 					g.RotateTransform(90);
 					//Change rectangle for correct drawing.
-					objFlippendRect = new RectangleF(objRect.X, objRect.Y, objRect.Height, objRect.Width);
+					objFlippendRect = new RectangleF(0, 0, objRect.Height, objRect.Width);
 					break;
 				case TextDrawingMode.VerticalFlipped:
-					g.TranslateTransform(0, lngHeight);
+					g.TranslateTransform(objRect.X, objRect.Y + lngHeight);
 					g.RotateTransform(270);
 					//Change rectangle for correct drawing.
-					objFlippendRect = new RectangleF(objRect.X, objRect.Y, objRect.Height, objRect.Width);
+					objFlippendRect = new RectangleF(0, 0, objRect.Height, objRect.Width);
 					break;
 				case TextDrawingMode.Horizontal:
 					//Normal drawing no graphics transformation needed
