@@ -47,6 +47,12 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 				
 				//Copy visible flag.
 				Visible = ObjectToCopy.Visible;
+
+				//Copy text settings.
+				m_Text = ObjectToCopy.Text;
+				m_Font = ObjectToCopy.Font;
+				m_VerticalAlign = ObjectToCopy.VerticalAlignment;
+				m_HorizontalAlign = ObjectToCopy.HorizontalAlignment;
 			}
 		}
 
