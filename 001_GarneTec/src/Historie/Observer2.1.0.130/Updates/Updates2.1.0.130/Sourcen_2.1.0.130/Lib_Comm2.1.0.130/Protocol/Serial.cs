@@ -335,6 +335,13 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Protocol
             }
             catch
             {
+                try
+                {
+                    m_SerialPort.ReadTimeout = OldTimeOut;
+                }
+                catch (System.Exception)
+                {
+                }
                 return ReturnCode.ErrorReadError;
             }
             finally
