@@ -64,6 +64,8 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Widgets
             DialogResult Result = DialogResult.Cancel;
 
             SelftestMsgBox FrmDetails = new SelftestMsgBox(Data);
+            if (FrmDetails.IsDisposed)
+                return Result;
             FormCollection fc = Application.OpenForms;
             if (fc.Count > 0)
                 Result = FrmDetails.ShowDialog(fc[0]);
@@ -81,6 +83,8 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Widgets
             DialogResult Result = DialogResult.Cancel;
 
             SelftestMsgBox FrmDetails = new SelftestMsgBox(Data);
+            if (FrmDetails.IsDisposed)
+                return Result;
             Result = FrmDetails.ShowDialog(owner);
 
             FrmDetails.Dispose();
