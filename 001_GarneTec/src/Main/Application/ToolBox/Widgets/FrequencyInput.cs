@@ -114,6 +114,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets {
             bool retVal = false;
             double scaledValue = 0.0;
             double valueParsed = 0.0;
+            double oldValue = m_Value;
             
             m_EventsSuspended = true;
             try
@@ -125,11 +126,12 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets {
                 valueParsed *= Math.Pow(1000, scaledValue);
                 m_Value = valueParsed;
                 retVal = true;
+                m_TextChangedByUser = false;
             }
             catch (Exception) { }
 
             m_EventsSuspended = false;
-            if (retVal) { OnValueChanged(); }
+            if (retVal && m_Value != oldValue) { OnValueChanged(); }
             return retVal;
         }
 	    #endregion Value Control
