@@ -59,7 +59,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
         [DefaultValue("0.0")]
         public double Value
         {
-            get { ParseText(); return m_Value; }
+            get { bool suspended = m_EventsSuspended; m_EventsSuspended = true; ParseText(); m_EventsSuspended = suspended; return m_Value; }
             set
             {
                 if (value < 0.0) { return; }
@@ -167,6 +167,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             double exponent = 0.0;
             double parsedValue = 0.0;
 
+            bool wasSuspended = m_EventsSuspended;
             m_EventsSuspended = true;
             try
             {
@@ -185,10 +186,11 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
                     m_Value = parsedValue;
                 }
                 retVal = true;
+                m_TextChangedByUser = false;
             }
             catch (Exception) { }
 
-            m_EventsSuspended = false;
+            m_EventsSuspended = wasSuspended;
             if (retVal) { OnValueChanged(); }
             return retVal;
         }
