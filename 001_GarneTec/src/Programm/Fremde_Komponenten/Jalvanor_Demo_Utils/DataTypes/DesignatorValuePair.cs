@@ -87,7 +87,7 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
         /// <returns>Hash-Code</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (m_Designator == null ? 0 : m_Designator.GetHashCode()) ^ (m_Value == null ? 0 : m_Value.GetHashCode());
         }
 
         /// <summary>
