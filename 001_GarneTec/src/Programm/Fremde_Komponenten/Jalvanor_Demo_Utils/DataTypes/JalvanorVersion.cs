@@ -79,7 +79,7 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
 			{
 				m_P1Major = NetVersion.Major;
 				m_P2Minor = NetVersion.Minor;
-				m_P3Build = NetVersion.Build;
+				m_P3Build = Math.Max(0, NetVersion.Build);
 				m_P4BetaRelease = NetVersion.Revision;
 
 				if (m_P4BetaRelease < 1)
