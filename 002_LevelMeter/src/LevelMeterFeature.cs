@@ -243,6 +243,11 @@ namespace Jalvanor.Demos.LevelMeter
 
         private void SendConfigCommand(bool All)
         {
+            if (this.m_ConfigData.Rbw == null || this.m_ConfigData.Rl == null)
+            {
+                return;
+            }
+
             LevelConfigSetCommand levelConfigCommand = new LevelConfigSetCommand();
 
             levelConfigCommand.Fcent = this.m_ConfigData.Fcent;
@@ -340,6 +345,14 @@ namespace Jalvanor.Demos.LevelMeter
         #region SendLevelAvgConfigCommand
         private void SendLevelAvgConfigCommand()
         {
+            if (this.m_ConfigData.AvgItem == null)
+            {
+                if (this.SendConfigurationCompleted != null)
+                {
+                    this.SendConfigurationCompleted(this, new DemoFeatureEventArgs(this, this.m_IsLoop));
+                }
+                return;
+            }
             LevelAvgConfigSetCommand levelAvgConfigSetCommand = new LevelAvgConfigSetCommand();
             levelAvgConfigSetCommand.ResponseHandler = this.LevelAvgConfigSet_Handler;
             levelAvgConfigSetCommand.TimeAvgValue = this.m_ConfigData.AvgItem.Value;
