@@ -869,6 +869,10 @@ namespace Jalvanor.Demos.MultiChannelPower
                     SendCmd(cmd);
                 }
             }
+            else
+            {
+                WaitForPolling();
+            }
         }
 
         #endregion
