@@ -314,8 +314,10 @@ namespace Jalvanor.Demos.MultiChannelPower
 		{
 			MCPConfigSetCommand cmd = new MCPConfigSetCommand();
 			cmd.RbwType = m_ConfigData.RbwMode;
-			cmd.RBW = m_ConfigData.Rbw.Value;
-			cmd.RL = m_ConfigData.Rl.Value;
+			if (m_ConfigData.Rbw != null)
+				cmd.RBW = m_ConfigData.Rbw.Value;
+			if (m_ConfigData.Rl != null)
+				cmd.RL = m_ConfigData.Rl.Value;
 			cmd.Gaps = m_ConfigData.Gaps;
 
 			if (All)
