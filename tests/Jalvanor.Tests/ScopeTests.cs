@@ -7,6 +7,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Jalvanor.Demos.Scope;
+using Jalvanor.Demos_Utils.Framework.Communication;
 using Jalvanor.Demos_Utils.Framework.Communication.Commands;
 using Jalvanor.Demos_Utils.Framework.Features.Lnb;
 using Jalvanor.Demos_Utils.Framework.Features.Preamp;
@@ -173,6 +174,12 @@ namespace Jalvanor.Tests
                 Gui.WaitUntil(() => line.Visible && line.Points[0].Y == -50, "trigger line at -50 dBm", Long);
                 session.Click(session.Control<ToolStripMenuItem>("tsmiTriggerLevelVisible"));
                 Gui.WaitUntil(() => !line.Visible && !session.Control<ToolStripMenuItem>("tsmiTriggerLevelVisible").Checked, "trigger line hidden", Long);
+
+                // a trigger setting the device refuses is reported and ends the connection
+                session.Device.SetReturnCode("SCOPE_TRIGGER_CONFIG", 401);
+                Select(session, "tscbSlope", "POSITIV");
+                Assert.Contains("Error while communication", Gui.Answer("Communication", "OK", Long));
+                Gui.WaitUntil(() => session.State == CommunicationManager.ConnectionStates.NotConnected, "connection closed", Long);
             }
         }
 

@@ -212,7 +212,10 @@ namespace Jalvanor.Demos.Scope
 
 		private void ScopeTriggerConfigSet_Handler( ScopeTriggerConfigSetCommand Command )
 		{
-			if ( SendConfigurationCompleted != null ) { SendConfigurationCompleted( this, new DemoFeatureEventArgs( this, m_IsLoop ) ); }
+			if ( ValidateCommand( Command ) == true )
+			{
+				if ( SendConfigurationCompleted != null ) { SendConfigurationCompleted( this, new DemoFeatureEventArgs( this, m_IsLoop ) ); }
+			}
 		}
 
 		public void SetTriggerMode( ScopeTriggerMode Value )
