@@ -34,6 +34,7 @@ namespace Jalvanor.Demos_Utils.Framework.Features.Demod
             m_AudioVolumeItem = new AudioVolumeListGetCommand.AudioVolumeItem(ObjectToCopy.AudioVolumeItem);
             foreach (AudioVolumeListGetCommand.AudioVolumeItem si in ObjectToCopy.AudioVolumeItems)
                 m_AudioVolumeItems.Add(new AudioVolumeListGetCommand.AudioVolumeItem(si));
+            m_IsMuted = ObjectToCopy.IsMuted;
 
         }
         public string DemodMode
