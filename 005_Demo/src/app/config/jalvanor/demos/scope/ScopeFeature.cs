@@ -294,6 +294,11 @@ namespace Jalvanor.Demos.Scope
 
     private void SendConfig(bool All)
     {
+      if (m_ConfigData.Rbw == null || m_ConfigData.Rl == null)
+      {
+        return;
+      }
+
       // create from ScopeConfigSetCommand instance
       ScopeConfigSetCommand ScopeCmd = new ScopeConfigSetCommand();
 
