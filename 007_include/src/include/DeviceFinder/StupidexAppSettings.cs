@@ -27,7 +27,7 @@ namespace Jalvanor.Utils.CyreTix {
      [System.Xml.Serialization.XmlElement("SearchMask")]
      public System.String SearchMaskString {
          get { return SearchMask.ToString(); }
-         set { System.Net.IPAddress.TryParse(value, out SearchMask); }
+         set { System.Net.IPAddress parsed; if (System.Net.IPAddress.TryParse(value, out parsed)) SearchMask = parsed; }
      }
  }
 }
