@@ -159,6 +159,11 @@ namespace Jalvanor.Demos.SpectrumMultiView
         #region SET
         private void SendConfigCommand(bool All)
         {
+            if (m_ConfigData.Rbw == null || m_ConfigData.Rl == null)
+            {
+                return;
+            }
+
             SpectrumConfigSetCommand Cmd = new SpectrumConfigSetCommand();
 
             Cmd.Fcent = m_ConfigData.Fcent;
