@@ -294,7 +294,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             System.Net.IPAddress tempValue = new IPAddress(0);
             m_IsEmpty = false;
 
-            bool macro_suspended = m_EventsSuspended;
+            bool wasSuspended = m_EventsSuspended;
             m_EventsSuspended = true;
             try
             {
@@ -321,7 +321,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
             }
             finally
             {
-                m_EventsSuspended = macro_suspended;
+                m_EventsSuspended = wasSuspended;
             }
 
             this.Invalidate();
