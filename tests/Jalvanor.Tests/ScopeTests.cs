@@ -20,7 +20,7 @@ using Xunit;
 namespace Jalvanor.Tests
 {
     /// <summary>
-    /// The Scope program as Program joins it, against the in-process stand-in: one test per job of issues 5 and 12,
+    /// The Scope program as Program joins it, against the in-process stand-in: one test per job,
     /// then the branches and error paths they rest on.
     /// </summary>
     public class ScopeTests
