@@ -1117,7 +1117,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
                         lCommand.Error = new CommandError(408);  // read error
                         break;
                     case Protocol.ReturnCode.ErrorReadTimeOut:
-                        lCommand.Error = new CommandError(-2); // read timeout
+                        lCommand.Error = new CommandError((int)Protocol.ReturnCode.ErrorReadTimeOut); // read timeout
                         break;
                     default:
                         lCommand.Error = new CommandError(-10); // general eror
@@ -1160,7 +1160,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
                         lCommand.Error = new CommandError(408);  // read error
                         break;
                     case Protocol.ReturnCode.ErrorReadTimeOut:
-                        lCommand.Error = new CommandError(-2); // read timeout
+                        lCommand.Error = new CommandError((int)Protocol.ReturnCode.ErrorReadTimeOut); // read timeout
                         break;
                     default:
                         lCommand.Error = new CommandError(-10); // general eror
@@ -1360,7 +1360,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication
                         AbstractCommand lCommand = e.Result as AbstractCommand;
                         if (lCommand != null)
                         {
-                            lCommand.Error = new CommandError(-5);
+                            lCommand.Error = new CommandError((int)Protocol.ReturnCode.ErrorCommunicationCancelled);
                         }
                     }
                     catch (Exception)

@@ -206,14 +206,14 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands {
 				return;
 			}
 			if (BinaryStruct == null) {
-				m_Error = new CommandError(-3);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
 				return;
 			}
 			try {
 				Type t = BinaryStruct.GetType();
 				int sizeStruct = Marshal.SizeOf(t);
 				if ((t.StructLayoutAttribute.Value != LayoutKind.Sequential) || (m_BinaryOutputCount < sizeStruct))
-					m_Error = new CommandError(-3);
+					m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
 				else {
 					IntPtr pBuffer = Marshal.AllocHGlobal(BinaryOutput.Length);
 					Marshal.Copy(BinaryOutput, 0, pBuffer, BinaryOutput.Length);
@@ -224,7 +224,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands {
 					Parse();
 				}
 			} catch (Exception) {
-				m_Error = new CommandError(-3);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
 			} finally {
 				BinaryOutput = null;
 			}
@@ -241,11 +241,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands {
 			} else {
 				if (string.IsNullOrEmpty(m_Rx)) {
 					m_PreparserOutput = new List<string>();
-					m_Error = new CommandError(-1);
+					m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 				} else {
 					m_PreparserOutput = Split(m_Rx);
 					if (m_PreparserOutput.Count < 1) {
-						m_Error = new CommandError(-1);
+						m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 					} else {
 						int errCode;
 
@@ -253,7 +253,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands {
 						if (int.TryParse(m_PreparserOutput[m_PreparserOutput.Count - 1], out errCode))
 							m_Error = new CommandError(errCode);
 						else
-							m_Error = new CommandError(-1);
+							m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 					}
 				}
 			}

@@ -48,13 +48,13 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {   // Data does not match format
-                    this.m_Error = new CommandError(-1);
+                    this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 
                 }
             }
             catch (Exception)
             {
-                this.m_Error = new CommandError(-1);
+                this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -34,11 +34,11 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
                 return;
             }
-            catch (Exception) { m_Error = new CommandError(-1); }
+            catch (Exception) { m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError); }
             finally { m_PreparserOutput = null; }
         }
 

@@ -38,7 +38,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 return;
             }
-            catch (Exception) { m_Error = new CommandError(-1); }
+            catch (Exception) { m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError); }
             finally { m_PreparserOutput = null; }
         }
 

@@ -165,13 +165,13 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {   // Data does not match format
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
 
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

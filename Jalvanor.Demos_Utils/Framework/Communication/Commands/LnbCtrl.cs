@@ -30,12 +30,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -115,12 +115,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -200,12 +200,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -291,12 +291,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -71,12 +71,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -495,12 +495,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -580,7 +580,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -652,12 +652,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

@@ -448,7 +448,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 					NumberOfCompressedValues = int.Parse(m_PreparserOutput[9]);
 					if ((m_PreparserOutput.Count - 8) != (NumberOfTraces * (3 + NumberOfCompressedValues)))
 					{
-						m_Error = new CommandError(-1);
+						m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 					}
 					else
 					{
@@ -458,7 +458,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 			}
 			catch (Exception)
 			{
-				m_Error = new CommandError(-1);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 			}
 			finally
 			{
@@ -593,7 +593,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 				{
 					if (m_BinaryStruct.BaseHeader.unDataVersion < 1) // data version
 					{
-						m_Error = new CommandError(-4);
+						m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryDataVersion);
 					}
 					else
 					{
@@ -602,7 +602,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 								 Convert.ToUInt32(BinaryOutput.Length - BinaryOutputOffset)
 						)
 						{
-							m_Error = new CommandError(-3); // size of data do not match
+							m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser); // size of data do not match
 						}
 						else
 						{
@@ -662,7 +662,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 			}
 			catch (Exception)
 			{
-				m_Error = new CommandError(-1);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 			}
 			finally
 			{
@@ -724,7 +724,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 			}
 			catch (Exception)
 			{
-				m_Error = new CommandError(-1);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 			}
 			finally
 			{
@@ -827,7 +827,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 					NumberOfCompressedValues = int.Parse(m_PreparserOutput[9]);
 					if ((m_PreparserOutput.Count - 8) != (NumberOfTraces * (3 + NumberOfCompressedValues)))
 					{
-						m_Error = new CommandError(-1);
+						m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 					}
 					else
 					{
@@ -837,7 +837,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 			}
 			catch (Exception)
 			{
-				m_Error = new CommandError(-1);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 			}
 			finally
 			{
@@ -988,7 +988,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 				{
 					if (m_BinaryStruct.BaseHeader.unDataVersion < 1) // data version
 					{
-						m_Error = new CommandError(-4);
+						m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryDataVersion);
 					}
 					else
 					{
@@ -997,13 +997,13 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 								 Convert.ToUInt32(BinaryOutput.Length - BinaryOutputOffset)
 						)
 						{
-							m_Error = new CommandError(-3); // size of data do not match
+							m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser); // size of data do not match
 						}
 						else
 						{
 							if (number_of_traces > m_BinaryStruct.TraceIDs.Length)
 							{
-								m_Error = new CommandError(-3);
+								m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
 							}
 							else
 							{
@@ -1035,7 +1035,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 			}
 			catch (Exception)
 			{
-				m_Error = new CommandError(-1);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 			}
 			finally
 			{

@@ -87,7 +87,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -177,12 +177,12 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 }
                 else
                 {
-                    m_Error = new CommandError(-1);
+                    m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                 }
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

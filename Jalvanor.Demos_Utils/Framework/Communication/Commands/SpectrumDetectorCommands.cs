@@ -170,14 +170,14 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 //Confirm the correct number of parameters
                 if (m_PreparserOutput.Count - 8 != NoOfTraces * (3 + NoOfDetectorValues))
                 {
-                    this.m_Error = new CommandError(-1);
+                    this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
                     return;
                 }
                 ParseSpectrum(m_PreparserOutput);
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {
@@ -382,7 +382,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                 //Check the data version
                 else if (this.m_BinaryStruct.BaseHeader.unDataVersion < 2)
                 {
-                    this.m_Error = new CommandError(-4);
+                    this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryDataVersion);
                     return;
                 }
                 //Check the data length
@@ -393,19 +393,19 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
                         this.BinaryOutput.Length
                         - this.BinaryOutputOffset))
                 {
-                    this.m_Error = new CommandError(-3);
+                    this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
                     return;
                 }
                 //Check the number of trace names
                 else if (NoOfResultTypes > this.m_BinaryStruct.TraceIDs.Length)
                 {
-                    this.m_Error = new CommandError(-3);
+                    this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
                     return;
                 }
                 //Check the ID
                 else if (this.m_BinaryStruct.BaseHeader.unDataId != 1024)
                 {
-                    this.m_Error = new CommandError(-3);
+                    this.m_Error = new CommandError((int)Protocol.ReturnCode.ErrorBinaryParser);
                     return;
                 }
                 // Evaluation of the overdriven flag of the binary structure
@@ -437,7 +437,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
             }
             catch (Exception)
             {
-                m_Error = new CommandError(-1);
+                m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
             }
             finally
             {

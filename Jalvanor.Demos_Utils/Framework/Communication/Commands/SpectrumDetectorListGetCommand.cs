@@ -53,7 +53,7 @@ namespace Jalvanor.Demos_Utils.Framework.Communication.Commands
 			}
 			catch (Exception)
 			{
-				m_Error = new CommandError(-1);
+				m_Error = new CommandError((int)Protocol.ReturnCode.ErrorCommandParserError);
 			}
 			finally
 			{
