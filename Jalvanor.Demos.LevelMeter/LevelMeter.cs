@@ -628,7 +628,7 @@ namespace Jalvanor.Demos.LevelMeter
                     m_swUpdateRate.Stop();
                     if (m_swUpdateRate.ElapsedMilliseconds > 0)
                     {
-                        m_UpdateRateAvg.AddValue((double)1000 / Convert.ToDouble(m_swUpdateRate.ElapsedMilliseconds));
+                        m_UpdateRateAvg.AddValue(1000 / Convert.ToDouble(m_swUpdateRate.ElapsedMilliseconds));
                         UpdateRate = m_UpdateRateAvg.Avg;
                     }
 

@@ -417,7 +417,7 @@ namespace Jalvanor.Demos.Scope
             this.dspProperties01.Value03Text = string.Empty;
             this.dspProperties02.Clear(); ;
             this.dspProperties03.Clear();
-            this.fmrFramesPerSecond.Value = (double)0;
+            this.fmrFramesPerSecond.Value = 0;
 
             this.m_ControlEventsSuspended = false;
         }

@@ -39,7 +39,7 @@ namespace Jalvanor.Demos.Scope
                         SampleRate = Convert.ToUInt32(1 / Data.TimeRes);
                     }
 
-                    m_WaveData = new WaveData(Convert.ToUInt16(2), SampleRate, Convert.ToUInt16(32));
+                    m_WaveData = new WaveData(2, SampleRate, 32);
 					m_NumberOfDataBlocks = Convert.ToInt32( m_Data[ 0 ].NoOfValues );
 
 					m_WaveData.Data.ChunkDataSize = Convert.ToUInt32( m_NumberOfDataBlocks * 8 );
