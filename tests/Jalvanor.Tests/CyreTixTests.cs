@@ -429,7 +429,7 @@ namespace Jalvanor.Tests
                         Gui.Field<NumericUpDown>(box, "nudMinimumSearchTime").Value = 8;
                     });
                     Gui.ClickButton(box, "OK");
-                    Gui.WaitUntil(() => box.IsDisposed || !box.Visible, "settings closed");
+                    Gui.WaitUntil(() => box.IsDisposed, "settings closed and disposed, the dialog call returned");
 
                     Assert.Equal("127.0.0.1", Item<ToolStripTextBox>(form, "tstbSearchMask").Text);
                     string saved = File.ReadAllText(SettingsFile);
