@@ -523,7 +523,9 @@ namespace Jalvanor.Tests
             {
                 Display settings = session.Control<Display>("dspProperties01");
                 Display trace = session.Control<Display>("dspProperties02");
-                session.Device.Answer("MCP_CONFIG ON,MANUAL,30000,-20");
+                // changed while no request is on its way, so that the next sweep state already counts anew
+                CommunicationManager communication = session.Communication;
+                Gui.WaitUntil(() => !communication.IsBusy && session.Device.Answer("MCP_CONFIG ON,MANUAL,30000,-20") != null, "configuration changed between two requests", Timeout);
                 WaitText(() => settings.Value03Text, "MANUAL", "RBW mode");
                 Gui.Run(() =>
                 {
