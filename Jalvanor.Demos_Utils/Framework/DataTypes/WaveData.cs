@@ -98,14 +98,20 @@ namespace Jalvanor.Demos_Utils.Framework.DataTypes
                         foreach (float f in Data.floatArray)
                         {
                             if (Format.FormatTag == 3 && bytesPerSample == 4)
+                            {
                                 w.Write(f);
+                            }
                             else if (Format.FormatTag == 3 && bytesPerSample == 8)
+                            {
                                 w.Write((double)f);
+                            }
                             else
                             {
                                 int s = (int)f;
                                 for (int b = 0; b < bytesPerSample; b++)
+                                {
                                     w.Write((byte)(s >> (8 * b)));
+                                }
                             }
                         }
                     }

@@ -371,7 +371,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
                 return;
             }
 
-            if ( !String.IsNullOrEmpty( Text ) ) Clipboard.SetText( Text );
+            if ( !String.IsNullOrEmpty( Text ) ) { Clipboard.SetText( Text ); }
         }
 
         private void tsmiPaste_Click( object sender, EventArgs e )

@@ -59,7 +59,14 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Widgets
         [DefaultValue("0.0")]
         public double Value
         {
-            get { bool suspended = m_EventsSuspended; m_EventsSuspended = true; ParseText(); m_EventsSuspended = suspended; return m_Value; }
+            get
+            {
+                bool suspended = m_EventsSuspended;
+                m_EventsSuspended = true;
+                ParseText();
+                m_EventsSuspended = suspended;
+                return m_Value;
+            }
             set
             {
                 if (value < 0.0) { return; }
