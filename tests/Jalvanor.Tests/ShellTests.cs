@@ -8,6 +8,7 @@ using Jalvanor.Demos.LevelMeter;
 using Jalvanor.Demos_Utils.Framework.Communication;
 using Jalvanor.Demos_Utils.Framework.Communication.Widgets;
 using Jalvanor.Demos_Utils.Framework.Shell;
+using Jalvanor.Demos_Utils.Framework.Shell.Dialogs;
 using Jalvanor.Demos_Utils.Framework.ToolBox.Widgets;
 using Jalvanor.Stubs;
 using Xunit;
@@ -209,6 +210,11 @@ namespace Jalvanor.Tests
                 Assert.True(Gui.Run(() => session.Shell.ShellApplConfiguration.ShowRawLogData));
                 Assert.True(Gui.Run(() => session.Communication.ShowRawLogData));
             }
+
+            DialogResult withoutData = DialogResult.None;
+            Gui.Post(() => withoutData = frmOptions.Show(null, null));
+            Assert.Contains("No data to show!", Gui.Answer("Error", "OK"));
+            Gui.WaitUntil(() => withoutData == DialogResult.Cancel, "Options without data to return Cancel");
         }
 
         [Fact]

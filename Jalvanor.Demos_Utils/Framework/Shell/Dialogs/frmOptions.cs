@@ -60,7 +60,10 @@ namespace Jalvanor.Demos_Utils.Framework.Shell.Dialogs
 			ApplConfiguration ConfigurationData)
 		{
 			frmOptions dlg = new frmOptions(ConfigurationData);
-			dlg.ShowDialog(owner);
+			if ( dlg.IsDisposed == false )
+			{
+				dlg.ShowDialog(owner);
+			}
 			DialogResult dlgResult = dlg.DialogResult;
 			dlg.Dispose();
 			return dlgResult;
@@ -78,7 +81,10 @@ namespace Jalvanor.Demos_Utils.Framework.Shell.Dialogs
 			{
 				dlg.tbcOptions.SelectTab(0);
 			}
-			dlg.ShowDialog(owner);
+			if ( dlg.IsDisposed == false )
+			{
+				dlg.ShowDialog(owner);
+			}
 			DialogResult dlgResult = dlg.DialogResult;
 			dlg.Dispose();
 			return dlgResult;
