@@ -468,6 +468,23 @@ namespace Jalvanor.Tests
                 AssertFellBackToAscii(session);
             }
         }
+
+        [Fact]
+        public void ChartTextWithoutAFontIsDrawnInTheDefaultFont()
+        {
+            using (Bitmap bitmap = new Bitmap(200, 50))
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                Rectangle area = new Rectangle(0, 0, 200, 50);
+                TextLabel label = new TextLabel();
+                label.Text = "-20 dBm";
+                label.Paint(g, ref area);
+                TextPoint point = new TextPoint();
+                point.Text = "-20 dBm";
+                point.Paint(g, ref area);
+                Assert.Contains(Enumerable.Range(0, 200 * 50), i => bitmap.GetPixel(i % 200, i / 200).A != 0);
+            }
+        }
         #endregion
 
         #region Helpers

@@ -38,7 +38,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 		private double m_Y;
 		private double m_Width = 1;
 		private double m_Height = 1;
-		private Font m_Font;
+		private Font m_Font = SystemFonts.DefaultFont;
 		private Color m_FGColor = Color.Black;
 		private BGDrawingMode m_BGDrawingMode;
 		private Color m_BackColor = Color.White;

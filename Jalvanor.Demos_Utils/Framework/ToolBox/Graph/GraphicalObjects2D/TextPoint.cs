@@ -12,7 +12,7 @@ namespace Jalvanor.Demos_Utils.Framework.ToolBox.Graph.GraphicalObjects2D
 	public class TextPoint : GraphicalObject2D
 	{
 
-		private Font m_Font;
+		private Font m_Font = SystemFonts.DefaultFont;
 		private StringAlignment m_VerticalAlign;
 		private StringAlignment m_HorizontalAlign;
 		private string m_Text = string.Empty;
